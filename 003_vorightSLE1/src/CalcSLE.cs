@@ -1,0 +1,48 @@
+using XSharp;
+using VO;
+using static XSharp.RT.Functions;
+using Xs = global::XSharp;
+
+public class CalcSLE : rightSLE
+{
+	private const int WM_COMMAND = 0x0111;
+	private const int WM_LBUTTONUP = 0x0202;
+	private const int WM_LBUTTONDBLCLK = 0x0203;
+
+	public override __Usual Dispatch(params __Usual[] args)
+	{
+		__Usual oEvent = (args != null && args.Length >= 1) ? args[0] : __Usual._NIL;
+		__Usual n;
+
+		if (!IsNil(FieldSpec) && IVarGet(__Usual.ToObject(FieldSpec), "Valtype") == (__Usual)"N")
+		{
+			if (!(bool)ReadOnly)
+			{
+				n = IVarGet(__Usual.ToObject(oEvent), "Message");
+
+				if (n == (__Usual)WM_LBUTTONUP)
+				{
+					lAllSelected = false;
+				}
+				else if (n == (__Usual)WM_LBUTTONDBLCLK)
+				{
+					if (IsMethod(this, symCalcMethod))
+					{
+						XSharp.RT.Functions.Send(new __Usual(this), symCalcMethod);
+						return 1;
+					}
+				}
+				else if (n == (__Usual)WM_COMMAND)
+				{
+					if (IVarGet(__Usual.ToObject(oEvent), "wParam") == (__Usual)22568 && IsMethod(this, symCalcMethod))
+					{
+						XSharp.RT.Functions.Send(new __Usual(this), symCalcMethod);
+						return 1;
+					}
+				}
+			}
+		}
+
+		return base.Dispatch(oEvent);
+	}
+}

@@ -1,0 +1,46 @@
+using XSharp;
+using VO;
+using static XSharp.RT.Functions;
+
+public class CalcSingleLineEdit : SingleLineEdit
+{
+    public override unsafe __Usual Dispatch(params __Usual[] b)
+    {
+        int l = b?.Length ?? 0;
+        __Usual n = l >= 1 ? b[0] : __Usual._NIL;
+        if (IVarGet(__Usual.ToObject(n), "Message") == 135 && IVarGet(__Usual.ToObject(n), "wParam") == 13)
+        {
+            VOWin32APILibrary.Functions.SendMessage((void*)__InternalSend(Owner, "Handle"), 258, (uint)IVarGet(__Usual.ToObject(n), "wParam"), 1);
+            return 1;
+        }
+        else
+        {
+            if (IVarGet(__Usual.ToObject(n), "Message") == 273 && IVarGet(__Usual.ToObject(n), "WParam") == 27)
+            {
+                VOWin32APILibrary.Functions.SendMessage((void*)__InternalSend(Owner, "Handle"), 273, 2, 0);
+                return 1;
+            }
+            else
+            {
+                if (IVarGet(__Usual.ToObject(n), "Message") == 258)
+                {
+                    if (XSharp.Core.Functions.Instr(XSharp.Core.Functions.Chr((uint)IVarGet(__Usual.ToObject(n), "wParam")), "\u00080123456789.,"))
+                    {
+                        VOWin32APILibrary.Functions.SendMessage((void*)__InternalSend(Owner, "Handle"), 258, (uint)IVarGet(__Usual.ToObject(n), "wParam"), 0);
+                    }
+                    else
+                    {
+                        if (XSharp.Core.Functions.Instr(XSharp.Core.Functions.Chr((uint)IVarGet(__Usual.ToObject(n), "wParam")), "cC+*-/="))
+                        {
+                            VOWin32APILibrary.Functions.SendMessage((void*)__InternalSend(Owner, "Handle"), 258, (uint)IVarGet(__Usual.ToObject(n), "wParam"), 1);
+                            return 1;
+                        }
+                        return 1;
+                    }
+                }
+                return base.Dispatch(n);
+            }
+        }
+    }
+
+}

@@ -1,0 +1,56 @@
+using System;
+
+using XSharp;
+using VO;
+using static XSharp.RT.Functions;
+using Xs = global::XSharp;
+
+public class FolderSLE : rightSLE
+{
+	private const int WM_LBUTTONDBLCLK = 0x0203;
+
+	public string xStartFolder;
+	public string xTitle;
+
+	public virtual string InitialDirectory { set { xStartFolder = value; } }
+	public virtual string Title { set { xTitle = value; } }
+
+	public override __Usual Dispatch(params __Usual[] args)
+	{
+		__Usual n = (args != null && args.Length >= 1) ? args[0] : __Usual._NIL;
+
+		if (IVarGet(__Usual.ToObject(n), "Message") == (__Usual)WM_LBUTTONDBLCLK)
+		{
+			this.ShowFolderDialog();
+
+			return 1;
+		}
+
+		return base.Dispatch(n);
+	}
+
+	public virtual void ShowFolderDialog(params __Usual[] args)
+	{
+		if (Empty(this.TextValue))
+		{
+			xStartFolder = XSharp.Core.Functions.DiskName() + ":\\";
+		}
+		else
+		{
+			xStartFolder = (string)this.TextValue;
+		}
+
+		StandardFolderDialog oFD;
+
+		oFD = new StandardFolderDialog(this.Owner, xTitle, XSharp.Core.Functions.Trim(xStartFolder), 1);
+		oFD.Show();
+
+		if (!Empty(oFD.FolderName))
+		{
+			this.Value = oFD.FolderName;
+			this.TextValue = oFD.FolderName;
+			xStartFolder = (string)oFD.FolderName;
+		}
+		VOWin32APILibrary.Functions.SetFocus(this.Handle());
+	}
+}

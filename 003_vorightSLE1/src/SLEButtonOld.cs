@@ -1,0 +1,33 @@
+using XSharp;
+using XSharp.Internal;
+using static XSharp.RT.Functions;
+using static VOWin32APILibrary.Functions;
+
+public class SLEButtonOld : wmBitmapButton
+{
+	protected object oJoinedSLE;
+	protected bool lInEvent;
+	public uint nMessage;
+
+	[ClipperCallingConvention(new string[] { "oE" })]
+	public override unsafe __Usual Dispatch(params __Usual[] args)
+	{
+		__Usual oE = args != null && args.Length >= 1 ? args[0] : __Usual._NIL;
+
+		// Event an selbiges senden
+		if (IVarGet(__Usual.ToObject(oE), "Message") == 514 && lInEvent)
+		{
+			lInEvent = false;
+			EventReturnValue = 1;
+			IVarPut(oJoinedSLE, "lSendFromButton", true);
+			PostMessage((void*)__InternalSend(new __Usual(oJoinedSLE), "handle", new __Usual[0]), nMessage, 0u, 0);
+
+			return 1;
+		}
+		else if (IVarGet(__Usual.ToObject(oE), "Message") == 513)
+		{
+			lInEvent = true;
+		}
+		return base.Dispatch(oE);
+	}
+}

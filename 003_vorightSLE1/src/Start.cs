@@ -1,0 +1,5 @@
+using XSharp;
+
+internal static class Module1 {
+    public static void RunInitProcs() => vorightSLE.Functions.DoNothing();
+}
