@@ -5,9 +5,14 @@ using Xs = global::XSharp;
 
 public class CalcSLE : rightSLE
 {
+	public CalcSLE(object oOwner, object xID, object oPoint, object oDimension, object kStyle = null) : base(oOwner, xID, oPoint, oDimension, kStyle)
+	{
+	}
+
 	private const int WM_COMMAND = 0x0111;
 	private const int WM_LBUTTONUP = 0x0202;
 	private const int WM_LBUTTONDBLCLK = 0x0203;
+	private const int WM_RBUTTONUP = 0x0205;
 
 	public override __Usual Dispatch(params __Usual[] args)
 	{
@@ -31,6 +36,15 @@ public class CalcSLE : rightSLE
 						XSharp.RT.Functions.Send(new __Usual(this), symCalcMethod);
 						return 1;
 					}
+				}
+				else if (n == (__Usual)WM_RBUTTONUP)
+				{
+					unsafe
+					{
+						vorightSLE.Functions.TrackContextMenu(this.Handle(), (int)IVarGet(__Usual.ToObject(oEvent), "lParam"), new __Array(new __Usual[] {
+							new __Array(new __Usual[] { vorightSLE.Functions.IDM_CalcSLEContextMenu_File_Calculator_ID, "Calculator" }) }));
+					}
+					return 1;
 				}
 				else if (n == (__Usual)WM_COMMAND)
 				{

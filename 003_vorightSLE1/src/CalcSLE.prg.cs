@@ -4,6 +4,10 @@ using static XSharp.RT.Functions;
 
 public class CalcSingleLineEdit : SingleLineEdit
 {
+    public CalcSingleLineEdit(object oOwner, object xID, object oPoint, object oDimension, object kStyle = null) : base(oOwner, xID, oPoint, oDimension, kStyle)
+    {
+    }
+
     public override unsafe __Usual Dispatch(params __Usual[] b)
     {
         int l = b?.Length ?? 0;

@@ -5,6 +5,10 @@ using Xs = global::XSharp;
 
 public class DateSleNoPB : rightSLE
 {
+    public DateSleNoPB(object oOwner, object xID, object oPoint, object oDimension, object kStyle = null) : base(oOwner, xID, oPoint, oDimension, kStyle)
+    {
+    }
+
     private const int WM_KEYUP = 0x0101;
     private const int VK_SPACE = 0x20;
     private const int VK_F4 = 0x73;

@@ -5,6 +5,10 @@ using Xs = global::XSharp;
 
 public class FileSLE : rightSLE
 {
+	public FileSLE(object oOwner, object xID, object oPoint, object oDimension, object kStyle = null) : base(oOwner, xID, oPoint, oDimension, kStyle)
+	{
+	}
+
 	private const int WM_LBUTTONDBLCLK = 0x0203;
 
 	protected int nDialogType;
@@ -30,7 +34,7 @@ public class FileSLE : rightSLE
 		return base.Dispatch(n);
 	}
 
-	public virtual void showFileDialog(params __Usual[] args)
+	public virtual unsafe void showFileDialog(params __Usual[] args)
 	{
 		if (nDialogType == 1)
 		{

@@ -7,6 +7,10 @@ using Xs = global::XSharp;
 
 public class FolderSLE : rightSLE
 {
+	public FolderSLE(object oOwner, object xID, object oPoint, object oDimension, object kStyle = null) : base(oOwner, xID, oPoint, oDimension, kStyle)
+	{
+	}
+
 	private const int WM_LBUTTONDBLCLK = 0x0203;
 
 	public string xStartFolder;
@@ -29,7 +33,7 @@ public class FolderSLE : rightSLE
 		return base.Dispatch(n);
 	}
 
-	public virtual void ShowFolderDialog(params __Usual[] args)
+	public virtual unsafe void ShowFolderDialog(params __Usual[] args)
 	{
 		if (Empty(this.TextValue))
 		{

@@ -23,6 +23,10 @@ public class PopUpCalc : _PopUpCalc
     protected object oOwner;
     protected bool lError;
 
+    public PopUpCalc(object oOwner, __Usual uExtra) : base(oOwner, uExtra)
+    {
+    }
+
     public virtual void AutoClear(params __Usual[] b)
     {
         if (nEditLevel == 0)

@@ -9,6 +9,12 @@ public class SLEButtonOld : wmBitmapButton
 	protected bool lInEvent;
 	public uint nMessage;
 
+	public SLEButtonOld(object oOwner, object xID, object oPoint, object oDimension, __Usual oSLE) : base(oOwner, xID, oPoint, oDimension)
+	{
+		oJoinedSLE = __Usual.ToObject(oSLE);
+		nMessage = 0x0203;	// WM_LBUTTONDBLCLK: a click opens the field's popup as a double-click does
+	}
+
 	[ClipperCallingConvention(new string[] { "oE" })]
 	public override unsafe __Usual Dispatch(params __Usual[] args)
 	{

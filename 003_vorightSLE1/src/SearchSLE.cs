@@ -4,6 +4,10 @@ using static XSharp.RT.Functions;
 
 public class SearchSLE : rightSLE
 {
+	public SearchSLE(object oOwner, object xID, object oPoint, object oDimension, object kStyle = null) : base(oOwner, xID, oPoint, oDimension, kStyle)
+	{
+	}
+
 	[ClipperCallingConvention(new string[] { "oEvent" })]
 	public override __Usual Dispatch(params __Usual[] args)
 	{

@@ -7,6 +7,10 @@ using static VOWin32APILibrary.Functions;
 
 public class TimerSLE : rightSLE
 {
+	public TimerSLE(object oOwner, object xID, object oPoint, object oDimension, object kStyle = null) : base(oOwner, xID, oPoint, oDimension, kStyle)
+	{
+	}
+
 	protected uint nTimerHandle;
 	protected int nPrevCount;
 	protected __Float nStartSeconds;

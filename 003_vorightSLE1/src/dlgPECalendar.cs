@@ -14,6 +14,10 @@ public class dlgPECalendar : _dlgPECalendar
 	public __Date dSelected;
 	public object oDateSLE;
 
+	public dlgPECalendar(object oOwner, __Usual uExtra) : base(oOwner, uExtra)
+	{
+	}
+
 	public virtual PECalendar Calendar
 	{
 		get { return oDCCalendar; }

@@ -5,6 +5,10 @@ using static XSharp.RT.Functions;
 
 public class rightSLEFormattedString : VO.__FormattedString
 {
+	public rightSLEFormattedString(__Usual oOwner, __Usual cPicture, __Usual cType, __Usual nOverWrite, __Usual cDefTempl, __Usual nScrMode) : base(oOwner, cPicture, cType, nOverWrite, cDefTempl, nScrMode)
+	{
+	}
+
 	public override string EmptyValue
 	{
 		get

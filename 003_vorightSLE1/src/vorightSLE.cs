@@ -36,6 +36,11 @@ public class wmDateRange
 		}
 	}
 
+	public static implicit operator __Usual(wmDateRange oRange)
+	{
+		return new __Usual((object)oRange);
+	}
+
 	[ClipperCallingConvention(new string[] { "dMinDate", "dMaxDate" })]
 	public wmDateRange(params __Usual[] args)
 	{
@@ -128,6 +133,32 @@ namespace vorightSLE
 		[DllImport("USER32", EntryPoint = "ClientToScreen", ExactSpelling = true, CharSet = CharSet.Auto, SetLastError = true)]
 		[SuppressUnmanagedCodeSecurity]
 		internal static extern unsafe bool ClientToScreen(void* hwnd, ref winPoint lpPoint);
+
+		public static void __n9f7b49565799606c48825301()
+		{
+		}
+
+		public static void __n8d3551ed425ab232d0c4330b()
+		{
+		}
+
+		public static void DoNothing()
+		{
+		}
+
+		// the context menu of a calculator or date field: aItems holds { nMenuID, cCaption } pairs
+		public static unsafe void TrackContextMenu(void* hWnd, int lParam, __Array aItems)
+		{
+			void* hPtr = VOWin32APILibrary.Functions.CreatePopupMenu();
+			winPoint lPoint = new winPoint((short)(lParam & 0xFFFF), (short)(lParam >> 16));
+			for (int i = 0; i < aItems.Length; i++)
+			{
+				VOWin32APILibrary.Functions.AppendMenu(hPtr, 0u, (uint)aItems[i, 0], aItems[i, 1]);
+			}
+			ClientToScreen(hWnd, ref lPoint);
+			VOWin32APILibrary.Functions.TrackPopupMenuEx(hPtr, 0u, lPoint.X, lPoint.Y, hWnd, null);
+			VOWin32APILibrary.Functions.DestroyMenu(hPtr);
+		}
 
 		public static unsafe void MoveTo(void* hDC, int x, int y)
 		{

@@ -4,6 +4,10 @@ using static XSharp.RT.Functions;
 
 public class wmBitmapButton : PushButton
 {
+    public wmBitmapButton(object oOwner, object xID, object oPoint, object oDimension, object kStyle = null) : base(oOwner, xID, oPoint, oDimension, kStyle)
+    {
+    }
+
     public bool lDown;
 
     public unsafe void* hBitmapUp;

@@ -5,6 +5,10 @@ using static XSharp.RT.Functions;
 
 public class wmNewBitmapButton : PushButton
 {
+    public wmNewBitmapButton(object oOwner, object xID, object oPoint, object oDimension, object kStyle = null) : base(oOwner, xID, oPoint, oDimension, kStyle)
+    {
+    }
+
     protected bool lUseResource;
 
     public virtual bool UseResource
@@ -44,7 +48,7 @@ public class wmNewBitmapButton : PushButton
             Caption = "";
             ((Button)this).Image = b;
         }
-        return b;
+        return new __Usual(b);
     }
 
     public virtual __Usual AssignIcon(string sResourceName)
@@ -56,7 +60,7 @@ public class wmNewBitmapButton : PushButton
             Caption = "";
             ((Button)this).Image = b;
         }
-        return b;
+        return new __Usual(b);
     }
 
     public override __Usual Dispatch(params __Usual[] b)

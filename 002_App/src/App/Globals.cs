@@ -48,6 +48,10 @@ namespace TestRightSLEonHybrid
 	{
 		protected System.Windows.Forms.Form oNetHost;
 
+		public dlgWindow(object oOwner, __Usual uExtra) : base(oOwner, uExtra)
+		{
+		}
+
 		public System.Windows.Forms.Form NetHost
 		{
 			get

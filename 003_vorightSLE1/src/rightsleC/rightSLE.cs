@@ -14,6 +14,7 @@ public unsafe partial class rightSLE : VO.SingleLineEdit
     private const uint WM_GETDLGCODE = 0x0087;
     private const uint WM_LBUTTONDBLCLK = 0x0203;
     private const uint WM_RBUTTONDOWN = 0x0204;
+    private const uint WM_RBUTTONUP = 0x0205;
     private const uint EM_GETSEL = 0x00B0;
     private const uint EM_SETSEL = 0x00B1;
     private const uint EM_SETREADONLY = 0x00CF;
@@ -707,6 +708,13 @@ public unsafe partial class rightSLE : VO.SingleLineEdit
                         }
                         return 1;
                     }
+                }
+                else if (umsg == WM_RBUTTONUP)
+                {
+                    vorightSLE.Functions.TrackContextMenu(this.Handle(), (int)RT.IVarGet(__Usual.ToObject(oEvent), "lParam"), new __Array(new __Usual[] {
+                        new __Array(new __Usual[] { vorightSLE.Functions.IDM_PEDateSleContextMenu_File_Today_ID, "Today" }),
+                        new __Array(new __Usual[] { vorightSLE.Functions.IDM_PEDateSleContextMenu_File_Calendar_ID, "Calendar" }) }));
+                    return 1;
                 }
                 else if (umsg == WM_COMMAND)
                 {

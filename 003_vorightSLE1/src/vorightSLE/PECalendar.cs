@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using XSharp;
 
 public unsafe class PECalendar : VO.CustomControl
 {
@@ -37,6 +38,32 @@ public unsafe class PECalendar : VO.CustomControl
 	protected System.Boolean lDayCallback;
 	protected System.Boolean lHolidayRightclick;
 	protected System.Boolean lMonthCallback;
+	public PECalendar(object oOwner, object xID, object oPoint, object oDimension, object kStyle = null) : base(oOwner, xID, oPoint, oDimension, kStyle)
+	{
+		System.UInt32 i;
+		// the head with the month and the arrows, below it 7 rows: the day names and 6 weeks
+		this.liHead = 26;
+		this.x1 = 0;
+		this.y1 = 0;
+		this.x2 = (System.Int32) XSharp.RT.Functions.IVarGet(XSharp.__Usual.ToObject(this.Size), "Width") - 1;
+		this.y2 = (System.Int32) XSharp.RT.Functions.IVarGet(XSharp.__Usual.ToObject(this.Size), "Height") - 1;
+		this.liLeft = this.x1;
+		this.liTop = this.liHead;
+		this.liRight = this.x2;
+		this.liBottom = this.y2;
+		this.liWidth = this.liRight - this.liLeft;
+		this.liHeight = this.liBottom - this.liTop;
+		this.hWhitePen = VOWin32APILibrary.Functions.GetStockObject(6);
+		this.hGreyPen = VOWin32APILibrary.Functions.CreatePen(0, 1, XSharp.Core.Functions.RGB((System.Byte)128, (System.Byte)128, (System.Byte)128));
+		this.aMonthsbyName = new XSharp.__Array();
+		for (i = 1; i <= 12; i++)
+			XSharp.RT.Functions.AAdd(this.aMonthsbyName, (XSharp.__Usual) XSharp.RT.Functions.CMonth(XSharp.RT.Functions.ConDate(2000u, i, 1u)));
+		this.dwFirstDayoftheWeek = (System.UInt32) System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat.FirstDayOfWeek + 1;
+		this.CurrentDate = XSharp.RT.Functions.Today();
+		this.lDayCallback = XSharp.RT.Functions.IsMethod(XSharp.__Usual.ToObject(this.Owner), "onDayMove");
+		this.lMonthCallback = XSharp.RT.Functions.IsMethod(XSharp.__Usual.ToObject(this.Owner), "onMonthYearMove");
+		this.lHolidayRightclick = XSharp.RT.Functions.IsMethod(XSharp.__Usual.ToObject(this.Owner), "onHolidayDateRightClick");
+	}
 	public virtual System.Int32 CurrentColumnNumber
 	{
 		get

@@ -3,6 +3,10 @@ using XSharp.RT;
 
 public class PECalendarSLE : rightSLE
 {
+    public PECalendarSLE(object oOwner, object xID, object oPoint, object oDimension, object kStyle = null) : base(oOwner, xID, oPoint, oDimension, kStyle)
+    {
+    }
+
     [XSharp.Internal.ClipperCallingConventionAttribute(new string[] { })]
     public override unsafe int ProcessEnter(
         params __Usual[] b

@@ -1,4 +1,10 @@
 using XSharp;
+internal static class ResourceSymbols
+{
+	internal static readonly __Symbol _bitmap = new __Symbol("BITMAP");
+	internal static readonly __Symbol _displayz = new __Symbol("DISPLAYZ");
+}
+
 internal static class PopUpCalcControlIds 
 {
 	internal const int _POPUPCALC_DISPLAYZ = 100;

@@ -6,8 +6,12 @@ using XSharp.RT;
 using static XSharp.Core.Functions;
 using static XSharp.RT.Functions;
 
-public class inlineCalcSLE : VO.rightSLE
+public class inlineCalcSLE : rightSLE
 {
+    public inlineCalcSLE(object oOwner, object xID, object oPoint, object oDimension, object kStyle = null) : base(oOwner, xID, oPoint, oDimension, kStyle)
+    {
+    }
+
     public string sExport;
     #region Locals
     protected __Float FirstOperand;
@@ -51,7 +55,7 @@ public class inlineCalcSLE : VO.rightSLE
         int argCount = (args == null ? 0 : args.Length);
         __Usual oEvent = (argCount >= 1 ? args[0] : __Usual._NIL);
 
-        if (((VO.Control)this).FieldSpec != (__Usual)(object)null)
+        if (((VO.Control)this).FieldSpec != __Usual._NIL)
         {
             if (IVarGet(__Usual.ToObject(((VO.Control)this).FieldSpec), "Valtype") == (__Usual)"N")
             {
@@ -110,7 +114,7 @@ public class inlineCalcSLE : VO.rightSLE
         return base.Dispatch(oEvent);
     }
 
-    public virtual void DoOperation(string sKey)
+    public virtual unsafe void DoOperation(string sKey)
     {
         string sTmp = "";
         _DebOut32("IN DOOperation. The passed operation IS " + sKey);

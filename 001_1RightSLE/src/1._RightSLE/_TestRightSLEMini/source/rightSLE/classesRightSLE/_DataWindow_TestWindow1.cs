@@ -24,6 +24,71 @@ public class MainWindow : DataWindow
 	protected FixedText oDCFixedText6;
 	protected FixedText oDCFixedText7;
 	protected FixedText oDCFixedText8;
+	public MainWindow(object oOwner) : base(oOwner)
+	{
+		this.Caption = "rightSLE";
+		this.Size = new __Usual(new Dimension(430, 340));
+
+		oDCFixedText1 = new FixedText(this, ControlIds.MAINWINDOW_FIXEDTEXT1, new Point(10, 270), new Dimension(120, 20));
+		oDCFixedText1.HyperLabel = new HyperLabel(WindowSymbols._fixedtext1, "SingleLineEdit:");
+		oDCFixedText1.Caption = "SingleLineEdit:";
+		oDCslenTest1 = new SingleLineEdit(this, ControlIds.MAINWINDOW_SLENTEST1, new Point(140, 270), new Dimension(160, 22));
+		oDCslenTest1.HyperLabel = new HyperLabel(WindowSymbols._slentest1);
+		oDCslenTest1.FieldSpec = new __Usual(new GEN_NUMERIC());
+
+		oDCFixedText2 = new FixedText(this, ControlIds.MAINWINDOW_FIXEDTEXT2, new Point(10, 240), new Dimension(120, 20));
+		oDCFixedText2.HyperLabel = new HyperLabel(WindowSymbols._fixedtext2, "rightSLE:");
+		oDCFixedText2.Caption = "rightSLE:";
+		oDCslentest2 = new rightSLE(this, ControlIds.MAINWINDOW_SLENTEST2, new Point(140, 240), new Dimension(160, 22));
+		oDCslentest2.HyperLabel = new HyperLabel(WindowSymbols._slentest2);
+		oDCslentest2.FieldSpec = new __Usual(new GEN_NUMERIC());
+
+		oDCFixedText3 = new FixedText(this, ControlIds.MAINWINDOW_FIXEDTEXT3, new Point(10, 210), new Dimension(120, 20));
+		oDCFixedText3.HyperLabel = new HyperLabel(WindowSymbols._fixedtext3, "Calculator:");
+		oDCFixedText3.Caption = "Calculator:";
+		oDCslenTest3 = new pbCalcSlE(this, ControlIds.MAINWINDOW_SLENTEST3, new Point(140, 210), new Dimension(160, 22));
+		oDCslenTest3.HyperLabel = new HyperLabel(WindowSymbols._slentest3);
+		oDCslenTest3.FieldSpec = new __Usual(new GEN_NUMERIC());
+
+		oDCFixedText4 = new FixedText(this, ControlIds.MAINWINDOW_FIXEDTEXT4, new Point(10, 180), new Dimension(120, 20));
+		oDCFixedText4.HyperLabel = new HyperLabel(WindowSymbols._fixedtext4, "Date:");
+		oDCFixedText4.Caption = "Date:";
+		oDCsledTest1 = new DateSle(this, ControlIds.MAINWINDOW_SLEDTEST1, new Point(140, 180), new Dimension(160, 22));
+		oDCsledTest1.HyperLabel = new HyperLabel(WindowSymbols._sledtest1);
+
+		oDCFixedText5 = new FixedText(this, ControlIds.MAINWINDOW_FIXEDTEXT5, new Point(10, 150), new Dimension(120, 20));
+		oDCFixedText5.HyperLabel = new HyperLabel(WindowSymbols._fixedtext5, "Phone:");
+		oDCFixedText5.Caption = "Phone:";
+		oDCslecPhone = new rightSLE(this, ControlIds.MAINWINDOW_SLECPHONE, new Point(140, 150), new Dimension(160, 22));
+		oDCslecPhone.HyperLabel = new HyperLabel(WindowSymbols._slecphone);
+		oDCslecPhone.FieldSpec = new __Usual(new GEN_PHONE());
+
+		oDCFixedText6 = new FixedText(this, ControlIds.MAINWINDOW_FIXEDTEXT6, new Point(10, 120), new Dimension(120, 20));
+		oDCFixedText6.HyperLabel = new HyperLabel(WindowSymbols._fixedtext6, "Folder:");
+		oDCFixedText6.Caption = "Folder:";
+		oDCSingleLineEdit8 = new pbFolderSLE(this, ControlIds.MAINWINDOW_SINGLELINEEDIT8, new Point(140, 120), new Dimension(260, 22));
+		oDCSingleLineEdit8.HyperLabel = new HyperLabel(WindowSymbols._singlelineedit8);
+
+		oDCFixedText7 = new FixedText(this, ControlIds.MAINWINDOW_FIXEDTEXT7, new Point(10, 90), new Dimension(120, 20));
+		oDCFixedText7.HyperLabel = new HyperLabel(WindowSymbols._fixedtext7, "Currency:");
+		oDCFixedText7.Caption = "Currency:";
+		oDCSingleLineEdit6 = new rightSLE(this, ControlIds.MAINWINDOW_SINGLELINEEDIT6, new Point(140, 90), new Dimension(160, 22));
+		oDCSingleLineEdit6.HyperLabel = new HyperLabel(WindowSymbols._singlelineedit6);
+		oDCSingleLineEdit6.FieldSpec = new __Usual(new CURRENCY_FS());
+
+		oDCFixedText8 = new FixedText(this, ControlIds.MAINWINDOW_FIXEDTEXT8, new Point(10, 60), new Dimension(120, 20));
+		oDCFixedText8.HyperLabel = new HyperLabel(WindowSymbols._fixedtext8, "Zip:");
+		oDCFixedText8.Caption = "Zip:";
+		oDCSingleLineEdit7 = new rightSLE(this, ControlIds.MAINWINDOW_SINGLELINEEDIT7, new Point(140, 60), new Dimension(160, 22));
+		oDCSingleLineEdit7.HyperLabel = new HyperLabel(WindowSymbols._singlelineedit7);
+		oDCSingleLineEdit7.FieldSpec = new __Usual(new GEN_ZIP());
+
+		oCCEndWindow = new PushButton(this, ControlIds.MAINWINDOW_ENDWINDOW, new Point(320, 20), new Dimension(80, 26));
+		oCCEndWindow.HyperLabel = new HyperLabel(WindowSymbols._endwindow, "End");
+		oCCEndWindow.Caption = "End";
+
+		this.PostInit(this.Owner);
+	}
 	[XSharp.Internal.ClipperCallingConventionAttribute(new string[]{"dNewDate"})]
 	public virtual __Usual onDayMove([System.Runtime.CompilerServices.CompilerGeneratedAttribute()] params __Usual[] args)
 	{

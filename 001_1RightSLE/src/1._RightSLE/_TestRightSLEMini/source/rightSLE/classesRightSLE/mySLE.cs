@@ -6,6 +6,10 @@ using VO;
 using TestRightSLEMini.Exe;
 public class mySLE : VO.SingleLineEdit
 {
+	public mySLE(object oOwner, object xID, object oPoint, object oDimension, object kStyle = null) : base(oOwner, xID, oPoint, oDimension, kStyle)
+	{
+	}
+
 	public override XSharp.__Usual __Value
 	{
 		set

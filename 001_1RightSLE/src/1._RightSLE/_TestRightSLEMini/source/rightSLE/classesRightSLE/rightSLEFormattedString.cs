@@ -7,6 +7,10 @@ using VO;
 using TestRightSLEMini.Exe;
 public class rightSLEFormattedString : VO.__FormattedString
 {
+	public rightSLEFormattedString(__Usual oOwner, __Usual cPicture, __Usual cType, __Usual nOverWrite, __Usual cDefTempl, __Usual nScrMode) : base(oOwner, cPicture, cType, nOverWrite, cDefTempl, nScrMode)
+	{
+	}
+
 	public override XSharp.__Usual Template
 	{
 		get

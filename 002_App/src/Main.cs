@@ -1,0 +1,8 @@
+namespace TestRightSLEonHybrid.Exe
+{
+	internal static class Program
+	{
+		[System.STAThread]
+		private static void Main() => Functions.Start();
+	}
+}
