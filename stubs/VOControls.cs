@@ -14,7 +14,7 @@ namespace VO
 {
 	internal interface ISurface
 	{
-		EventContext Owner { get; }
+		EventContext VOObject { get; }
 		void Deliver(ref Message m);
 	}
 
@@ -25,7 +25,7 @@ namespace VO
 
 		internal System.Windows.Forms.Control oSurface;
 		public int EventReturnValue;
-		protected object oParent;
+		protected internal object oParent;
 
 		public virtual __Usual Owner => new __Usual(oParent);
 		public unsafe void* Handle(params __Usual[] args) => (void*)oSurface.Handle;
@@ -200,57 +200,57 @@ namespace VO
 	{
 		internal class Of : System.Windows.Forms.Control, ISurface
 		{
-			public EventContext Owner { get; }
-			public Of(EventContext oOwner) { Owner = oOwner; }
+			public EventContext VOObject { get; }
+			public Of(EventContext oOwner) { VOObject = oOwner; }
 			public void Deliver(ref Message m) => WndProc(ref m);
 			protected override void WndProc(ref Message m)
 			{
-				if (!Owner.__Route(ref m) && !((Control)Owner).__Default(ref m)) base.WndProc(ref m);
+				if (!VOObject.__Route(ref m) && !((Control)VOObject).__Default(ref m)) base.WndProc(ref m);
 			}
 		}
 	}
 
 	internal class EditSurface : TextBox, ISurface
 	{
-		public EventContext Owner { get; }
-		public EditSurface(EventContext oOwner) { Owner = oOwner; }
+		public EventContext VOObject { get; }
+		public EditSurface(EventContext oOwner) { VOObject = oOwner; }
 		public void Deliver(ref Message m) => WndProc(ref m);
 		protected override void WndProc(ref Message m)
 		{
-			if (!Owner.__Route(ref m) && !((Control)Owner).__Default(ref m)) base.WndProc(ref m);
+			if (!VOObject.__Route(ref m) && !((Control)VOObject).__Default(ref m)) base.WndProc(ref m);
 		}
 	}
 
 	internal class ButtonSurface : System.Windows.Forms.Button, ISurface
 	{
-		public EventContext Owner { get; }
-		public ButtonSurface(EventContext oOwner) { Owner = oOwner; }
+		public EventContext VOObject { get; }
+		public ButtonSurface(EventContext oOwner) { VOObject = oOwner; }
 		public void Deliver(ref Message m) => WndProc(ref m);
 		protected override void WndProc(ref Message m)
 		{
-			if (!Owner.__Route(ref m)) base.WndProc(ref m);
+			if (!VOObject.__Route(ref m)) base.WndProc(ref m);
 		}
 		protected override void OnClick(EventArgs e)
 		{
 			base.OnClick(e);
-			((Button)Owner).__Click();
+			((Button)VOObject).__Click();
 		}
 		protected override void OnPaint(PaintEventArgs e)
 		{
 			base.OnPaint(e);
 			using (VOWin32APILibrary.Gdi.PaintScope(Handle, e.Graphics))
-				Owner.Expose(new __Usual(new Event(EventContext.WM_PAINT, 0, 0, (Control)Owner)));
+				VOObject.Expose(new __Usual(new Event(EventContext.WM_PAINT, 0, 0, (Control)VOObject)));
 		}
 	}
 
 	internal class CustomSurface : UserControl, ISurface
 	{
-		public EventContext Owner { get; }
-		public CustomSurface(EventContext oOwner) { Owner = oOwner; SetStyle(ControlStyles.Selectable | ControlStyles.StandardDoubleClick, true); }
+		public EventContext VOObject { get; }
+		public CustomSurface(EventContext oOwner) { VOObject = oOwner; SetStyle(ControlStyles.Selectable | ControlStyles.StandardDoubleClick, true); }
 		public void Deliver(ref Message m) => WndProc(ref m);
 		protected override void WndProc(ref Message m)
 		{
-			if (!Owner.__Route(ref m)) base.WndProc(ref m);
+			if (!VOObject.__Route(ref m)) base.WndProc(ref m);
 		}
 		// a custom control gets the keys that it asks for with WM_GETDLGCODE
 		protected override bool IsInputKey(Keys keyData) =>
@@ -260,7 +260,7 @@ namespace VO
 		{
 			base.OnPaint(e);
 			using (VOWin32APILibrary.Gdi.PaintScope(Handle, e.Graphics))
-				Owner.Expose(new __Usual(new Event(EventContext.WM_PAINT, 0, 0, (Control)Owner)));
+				VOObject.Expose(new __Usual(new Event(EventContext.WM_PAINT, 0, 0, (Control)VOObject)));
 		}
 	}
 

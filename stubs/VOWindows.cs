@@ -11,12 +11,12 @@ namespace VO
 {
 	internal class WindowSurface : Form, ISurface
 	{
-		public EventContext Owner { get; }
-		public WindowSurface(EventContext oOwner) { Owner = oOwner; KeyPreview = false; }
+		public EventContext VOObject { get; }
+		public WindowSurface(EventContext oOwner) { VOObject = oOwner; KeyPreview = false; }
 		public void Deliver(ref Message m) => WndProc(ref m);
 		protected override void WndProc(ref Message m)
 		{
-			if (!Owner.__Route(ref m)) base.WndProc(ref m);
+			if (!VOObject.__Route(ref m)) base.WndProc(ref m);
 		}
 
 		// Enter: the focused control gets WM_GETDLGCODE with VK_RETURN, as from Win32's dialog manager;
@@ -34,20 +34,46 @@ namespace VO
 			return base.ProcessDialogKey(keyData);
 		}
 
+		// the first control that takes the focus gets it, as in a Win32 dialog
+		protected override void OnShown(EventArgs e)
+		{
+			base.OnShown(e);
+			unsafe
+			{
+				var h = Win32.GetNextDlgTabItem((void*)Handle, null, false);
+				if (h != null) Win32.SetFocus(h);
+			}
+		}
+
 		protected override void OnFormClosed(FormClosedEventArgs e)
 		{
 			base.OnFormClosed(e);
-			((Window)Owner).Close(new __Usual(new Event(EventContext.WM_CLOSE, 0, 0)));
+			(((Window)VOObject).oParent as App)?.__Closed((Window)VOObject);
+			((Window)VOObject).Close(new __Usual(new Event(EventContext.WM_CLOSE, 0, 0)));
 		}
 	}
 
+	// Exec runs until the windows that the App owns are closed
 	public class App
 	{
-		internal static Window oMainWindow;
+		internal readonly List<Window> aWindows = new List<Window>();
+		private ApplicationContext oContext;
+
 		public virtual __Usual Exec(params __Usual[] args)
 		{
-			if (oMainWindow != null && !oMainWindow.oSurface.IsDisposed) Application.Run((Form)oMainWindow.oSurface);
+			if (aWindows.Count > 0)
+			{
+				oContext = new ApplicationContext();
+				Application.Run(oContext);
+				oContext = null;
+			}
 			return __Usual._NIL;
+		}
+
+		internal void __Closed(Window oWindow)
+		{
+			aWindows.Remove(oWindow);
+			if (aWindows.Count == 0) oContext?.ExitThread();
 		}
 	}
 
@@ -101,7 +127,7 @@ namespace VO
 
 		public virtual __Usual Show(params __Usual[] args)
 		{
-			if (!(oParent is Window) && App.oMainWindow == null) App.oMainWindow = this;
+			if (oParent is App oApp && !oApp.aWindows.Contains(this)) oApp.aWindows.Add(this);
 			oForm.Show();
 			return __Usual._NIL;
 		}

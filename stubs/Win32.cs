@@ -102,13 +102,14 @@ namespace VOWin32APILibrary
 			var oDlg = System.Windows.Forms.Control.FromHandle((IntPtr)hDlg);
 			var oCtl = System.Windows.Forms.Control.FromHandle((IntPtr)hCtl);
 			if (oDlg == null) return hCtl;
-			var c = oCtl;
-			do
+			System.Windows.Forms.Control c = oCtl, oFirst = null;
+			while (true)
 			{
 				c = oDlg.GetNextControl(c, !bPrevious) ?? oDlg.GetNextControl(null, !bPrevious);
-				if (c != null && c.Parent == oDlg && c.TabStop && c.Enabled && c.Visible && c.CanSelect) return (void*)c.Handle;
-			} while (c != null && c != oCtl);
-			return hCtl;
+				if (c == null || c == oFirst || c == oCtl) return hCtl;
+				oFirst = oFirst ?? c;
+				if (c.Parent == oDlg && c.TabStop && c.Enabled && c.Visible && c.CanSelect) return (void*)c.Handle;
+			}
 		}
 
 		public static bool IsWindowEnabled(void* hWnd) => System.Windows.Forms.Control.FromHandle((IntPtr)hWnd)?.Enabled ?? false;
@@ -140,7 +141,7 @@ namespace VOWin32APILibrary
 
 		public static bool MessageBeep(uint uType)
 		{
-			System.Media.SystemSounds.Beep.Play();
+			Console.Beep();
 			return true;
 		}
 		#endregion

@@ -319,7 +319,7 @@ namespace XSharp.RT
 
 		private static string Format(double d, int len, int dec)
 		{
-			string s = Math.Round(d, dec, MidpointRounding.AwayFromZero).ToString("F" + dec, CultureInfo.InvariantCulture);
+			string s = Math.Round(d, Math.Min(dec, 15), MidpointRounding.AwayFromZero).ToString("F" + dec, CultureInfo.InvariantCulture);
 			if (s.StartsWith("-") && double.Parse(s, CultureInfo.InvariantCulture) == 0) s = s.Substring(1);
 			return s.Length > len ? new string('*', len) : s.PadLeft(len);
 		}
@@ -384,7 +384,6 @@ namespace XSharp.RT
 			string cDigits = Math.Abs(Math.Round(d, nDec, MidpointRounding.AwayFromZero)).ToString("F" + nDec, CultureInfo.InvariantCulture);
 			string cWhole = nDec > 0 ? cDigits.Substring(0, cDigits.IndexOf('.')) : cDigits;
 			string cFrac = nDec > 0 ? cDigits.Substring(cDigits.IndexOf('.') + 1) : "";
-			if (cWhole == "0" && nDec > 0) cWhole = "";
 			if (d < 0 && Math.Round(d, nDec) != 0) cWhole = "-" + cWhole;
 			if (cWhole.Length > nInt) return new string('*', cTempl.Length);
 			var sb = new StringBuilder();
@@ -398,7 +397,7 @@ namespace XSharp.RT
 				if (IsDigitChar(t))
 					sb.Insert(0, nWhole >= 0 ? cWhole[nWhole--] : cFill);
 				else if (t == ',')
-					sb.Insert(0, nWhole >= 0 && cWhole[nWhole] != '-' ? (char)Core.wThousSep : cFill);
+					sb.Insert(0, nWhole < 0 ? cFill : cWhole[nWhole] == '-' ? cWhole[nWhole--] : (char)Core.wThousSep);
 				else
 					sb.Insert(0, lInsert ? t : cFill);
 			}
