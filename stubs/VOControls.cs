@@ -35,7 +35,7 @@ namespace VO
 		{
 			Win32.__TrackKeys(ref m);
 			EventReturnValue = 0;
-			var oEvent = new Event((uint)m.Msg, unchecked((uint)(long)m.WParam), unchecked((int)(long)m.LParam), this as Control);
+			var oEvent = new Event((uint)m.Msg, unchecked((uint)(long)m.WParam), (long)m.LParam, this as Control);
 			__Usual uRet = Dispatch(new __Usual(oEvent));
 			if (!uRet.IsNil && (long)uRet != 0)
 			{
@@ -364,6 +364,7 @@ namespace VO
 			set
 			{
 				__SetText(RT.IsString(value) ? (string)value : RT.AsString(value));
+				uValue = oEditString != null ? oEditString.UsualValue : oFieldSpec != null ? oFieldSpec.Val(oEdit.Text) : oEdit.Text;
 				ValueChanged = true;
 			}
 		}
@@ -751,7 +752,7 @@ namespace VO
 			nm.hdr.idFrom = (uint)nID;
 			nm.hdr.code = -722;
 			Position = nPos;
-			Win32.__Send(((EventContext)oParent).oSurface, 0x004E, (uint)nID, (int)(IntPtr)(&nm));
+			Win32.__Send(((EventContext)oParent).oSurface, 0x004E, (uint)nID, (long)(IntPtr)(&nm));
 		}
 	}
 }

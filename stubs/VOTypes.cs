@@ -114,10 +114,10 @@ namespace VO
 	{
 		public uint uMsg { get; }
 		public uint wParam { get; }
-		public int lParam { get; }
+		public long lParam { get; }
 		public uint Message => uMsg;
 		public Control Control { get; }
-		public Event(uint msg, uint wparam, int lparam, Control oControl = null) { uMsg = msg; wParam = wparam; lParam = lparam; Control = oControl; }
+		public Event(uint msg, uint wparam, long lparam, Control oControl = null) { uMsg = msg; wParam = wparam; lParam = lparam; Control = oControl; }
 	}
 
 	public class FocusChangeEvent : Event

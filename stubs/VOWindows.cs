@@ -27,8 +27,12 @@ namespace VO
 			{
 				unsafe
 				{
-					var h = Win32.GetFocus();
-					if (h != null && Win32.SendMessage(h, 0x0087, 13, 0) != 0) return true;
+					// handled when the control's Dispatch takes it
+					if (System.Windows.Forms.Control.FromHandle((IntPtr)Win32.GetFocus()) is ISurface s)
+					{
+						var m = Message.Create(((System.Windows.Forms.Control)s).Handle, 0x0087, (IntPtr)13, IntPtr.Zero);
+						if (s.VOObject.__Route(ref m)) return true;
+					}
 				}
 			}
 			return base.ProcessDialogKey(keyData);

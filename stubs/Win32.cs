@@ -36,7 +36,7 @@ namespace VOWin32APILibrary
 				aKeyState[vk] &= 0x7F;
 		}
 
-		internal static int __Send(System.Windows.Forms.Control oTarget, int uMsg, uint wParam, int lParam)
+		internal static int __Send(System.Windows.Forms.Control oTarget, int uMsg, uint wParam, long lParam)
 		{
 			var m = Message.Create(oTarget.Handle, uMsg, (IntPtr)wParam, (IntPtr)lParam);
 			if (oTarget is VO.ISurface s)
@@ -224,7 +224,8 @@ namespace VOWin32APILibrary
 			var oTarget = System.Windows.Forms.Control.FromHandle((IntPtr)hWnd);
 			if (!aMenus.TryGetValue((IntPtr)hMenu, out var oMenu) || oTarget == null) return false;
 			aMenus.Remove((IntPtr)hMenu);
-			oMenu.ItemClicked += (s, e) => PostMessage(hWnd, WM_COMMAND, (uint)e.ClickedItem.Tag, 0);
+			foreach (ToolStripItem oItem in oMenu.Items)
+				oItem.Click += (s, e) => PostMessage(hWnd, WM_COMMAND, (uint)((ToolStripItem)s).Tag, 0);
 			oMenu.Closed += (s, e) =>
 			{
 				if (oTarget.ContextMenuStrip == oMenu) oTarget.ContextMenuStrip = null;

@@ -7,7 +7,7 @@ using XSharp;
 using Win32 = VOWin32APILibrary.Functions;
 
 // TestRightSLEMini: MainWindow as VOApp creates it (jobs 1-12, 24)
-public unsafe class MainWindowTests : IDisposable
+public unsafe partial class MainWindowTests : IDisposable
 {
 	private readonly Mini::MainWindow oWin;
 
@@ -103,5 +103,62 @@ public unsafe class MainWindowTests : IDisposable
 		Assert.True(Win32.GetFocus() == sle.Handle());
 		Ui.Key(sle, 40);
 		Assert.True(Win32.GetFocus() == calc.Handle());
+	}
+}
+
+public unsafe partial class MainWindowTests
+{
+	[Fact]
+	public void Focus_SelectsTheWholeText()
+	{
+		var sle = Field<rightSLE>("oDCslentest2");
+		sle.Value = 42;
+		Ui.Focus(sle);
+		var oSel = (VO.Selection)__Usual.ToObject(sle.Selection);
+		Assert.Equal(0, oSel.Start);
+		Assert.Equal(14, oSel.Finish);
+	}
+
+	[Fact]
+	public void DateField_PlusMinusAndToday()
+	{
+		var dte = Field<DateSle>("oDCsledTest1");
+		Ui.Focus(dte);
+		Ui.Type(dte, "+");
+		Assert.Equal("  /  /    ", Ui.Text(dte));
+		Ui.Type(dte, "T");
+		Assert.Equal(XSharp.RT.Functions.DToC(XSharp.RT.Functions.Today()), Ui.Text(dte));
+		Ui.Key(dte, 107);
+		Assert.Equal(XSharp.RT.Functions.DToC(XSharp.RT.Functions.Today() + 1), Ui.Text(dte));
+		Ui.Key(dte, 109);
+		Ui.Key(dte, 109);
+		Assert.Equal(XSharp.RT.Functions.DToC(XSharp.RT.Functions.Today() - 1), Ui.Text(dte));
+	}
+
+	[Fact]
+	public void FolderField_TakesTheChosenFolder()
+	{
+		var fld = Field<pbFolderSLE>("oDCSingleLineEdit8");
+		// the folder dialog starts from the user's folders
+		string cChosen = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "rightSLE-chosen");
+		System.IO.Directory.CreateDirectory(cChosen);
+		try
+		{
+			Ui.OnModal(f =>
+			{
+				var oTree = f.Controls.OfType<TreeView>().Single();
+				var oPersonal = oTree.Nodes[0].Nodes.Cast<TreeNode>().First(x => x.Text == "Personal");
+				oPersonal.Expand();
+				Ui.Pump(50);
+				oTree.SelectedNode = oPersonal.Nodes.Cast<TreeNode>().Single(x => x.Text == "rightSLE-chosen");
+				f.Controls.OfType<System.Windows.Forms.Button>().Single(x => x.Text == "OK").PerformClick();
+			});
+			Ui.Click(Ui.Get<SLEButton>(fld, "ButtonControl"));
+			Assert.Equal(cChosen, Ui.Text(fld));
+		}
+		finally
+		{
+			System.IO.Directory.Delete(cChosen);
+		}
 	}
 }
