@@ -36,9 +36,11 @@ namespace VOWin32APILibrary
 				aKeyState[vk] &= 0x7F;
 		}
 
-		internal static int __Send(System.Windows.Forms.Control oTarget, int uMsg, uint wParam, long lParam)
+		internal static int __Send(System.Windows.Forms.Control oTarget, int uMsg, uint wParam, long lParam) => __Send(oTarget, uMsg, (IntPtr)wParam, (IntPtr)lParam);
+
+		internal static int __Send(System.Windows.Forms.Control oTarget, int uMsg, IntPtr wParam, IntPtr lParam)
 		{
-			var m = Message.Create(oTarget.Handle, uMsg, (IntPtr)wParam, (IntPtr)lParam);
+			var m = Message.Create(oTarget.Handle, uMsg, wParam, lParam);
 			if (oTarget is VO.ISurface s)
 				s.Deliver(ref m);
 			else
@@ -46,7 +48,10 @@ namespace VOWin32APILibrary
 			return (int)(long)m.Result;
 		}
 
-		public static int SendMessage(void* hWnd, uint uMsg, uint wParam, int lParam)
+		public static int SendMessage(void* hWnd, uint uMsg, uint wParam, int lParam) => SendMessage(hWnd, uMsg, (IntPtr)wParam, (IntPtr)lParam);
+
+		// WPARAM and LPARAM hold a pointer on 64 bits
+		public static int SendMessage(void* hWnd, uint uMsg, IntPtr wParam, IntPtr lParam)
 		{
 			var oTarget = System.Windows.Forms.Control.FromHandle((IntPtr)hWnd);
 			return oTarget == null ? 0 : __Send(oTarget, (int)uMsg, wParam, lParam);

@@ -1621,7 +1621,7 @@ public unsafe partial class rightSLE : VO.SingleLineEdit
             {
                 int nStart = 0, nEnd = 0;
                 int nLen, i;
-                Win32.SendMessage(this.Handle(), EM_GETSEL, (uint)(&nStart), (int)(&nEnd));
+                Win32.SendMessage(this.Handle(), EM_GETSEL, (IntPtr)(&nStart), (IntPtr)(&nEnd));
                 if (checked(nEnd - nStart) > 0)
                 {
                     Win32.PostMessage(this.Handle(), EM_SETSEL, checked((uint)nStart), nEnd);
