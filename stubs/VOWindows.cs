@@ -171,7 +171,7 @@ namespace VO
 
 		public override __Usual Show(params __Usual[] args)
 		{
-			oForm.ShowDialog((oParent as Window)?.oForm);
+			oForm.ShowDialog((oParent as Window)?.oForm.TopLevelControl as Form);
 			return Result;
 		}
 
