@@ -363,7 +363,9 @@ namespace VO
 			get => oEdit.Text;
 			set
 			{
-				__SetText(RT.IsString(value) ? (string)value : RT.AsString(value));
+				string c = RT.IsString(value) ? (string)value : RT.AsString(value);
+				// an empty formatted field shows its empty template
+				__SetText(c == "" && oEditString != null ? oEditString.EmptyValue : c);
 				uValue = oEditString != null ? oEditString.UsualValue : oFieldSpec != null ? oFieldSpec.Val(oEdit.Text) : oEdit.Text;
 				ValueChanged = true;
 			}
@@ -425,7 +427,7 @@ namespace VO
 				if (oEditString != null)
 					oEditString.UsualValue = value;
 				else
-					__SetText(oFieldSpec != null && !value.IsNil ? (string)oFieldSpec.Transform(value) : RT.Empty(value) ? "" : RT.AsString(value));
+					__SetText(value.IsNil ? "" : oFieldSpec != null ? (string)oFieldSpec.Transform(value) : RT.AsString(value));
 				Modified = false;
 			}
 		}

@@ -10,6 +10,7 @@ public class inlineCalcSLE : rightSLE
 {
     public inlineCalcSLE(object oOwner, object xID, object oPoint, object oDimension, object kStyle = null) : base(oOwner, xID, oPoint, oDimension, kStyle)
     {
+        initcalc();
     }
 
     public string sExport;
