@@ -178,7 +178,23 @@ namespace XSharp.RT
 				return;
 			}
 			var f = FindField(o.GetType(), cName) ?? throw new MissingMemberException(o.GetType().Name, cName);
-			f.SetValue(o, ToType(uValue, f.FieldType));
+			if (f.FieldType.IsPointer)
+				SetPointer(f, o, (IntPtr)uValue);
+			else
+				f.SetValue(o, ToType(uValue, f.FieldType));
+		}
+
+		// reflection can't set a pointer field here: a small method stores it
+		private static void SetPointer(FieldInfo f, object o, IntPtr p)
+		{
+			var dm = new System.Reflection.Emit.DynamicMethod("", null, new[] { typeof(object), typeof(IntPtr) }, f.DeclaringType.Module, true);
+			var il = dm.GetILGenerator();
+			il.Emit(System.Reflection.Emit.OpCodes.Ldarg_0);
+			il.Emit(System.Reflection.Emit.OpCodes.Castclass, f.DeclaringType);
+			il.Emit(System.Reflection.Emit.OpCodes.Ldarg_1);
+			il.Emit(System.Reflection.Emit.OpCodes.Stfld, f);
+			il.Emit(System.Reflection.Emit.OpCodes.Ret);
+			((Action<object, IntPtr>)dm.CreateDelegate(typeof(Action<object, IntPtr>)))(o, p);
 		}
 
 		public static __Usual Send(__Usual oObject, __Usual symMethod, params __Usual[] args) => __InternalSend(__Usual.ToObject(oObject), (string)symMethod, args);
@@ -304,10 +320,10 @@ namespace XSharp.RT
 			string cNum = c.Substring(0, i);
 			if (cNum == "" || cNum == "-" || cNum == "+" || cNum == ".") return 0;
 			if (!lDec && long.TryParse(cNum, NumberStyles.AllowLeadingSign, CultureInfo.InvariantCulture, out long l)) return l;
-			return double.Parse(cNum.TrimEnd('.') is string s && s != "" && s != "-" && s != "+" ? s : "0", CultureInfo.InvariantCulture);
+			return new __Float(double.Parse(cNum.TrimEnd('.') is string s && s != "" && s != "-" && s != "+" ? s : "0", CultureInfo.InvariantCulture), lDec ? cNum.Length - cNum.IndexOf('.') - 1 : 0);
 		}
 
-		private static int Decimals(__Usual n) => n.nType == __Usual.LONG ? 0 : (int)Core.wDecimals;
+		private static int Decimals(__Usual n) => n.nType == __Usual.LONG ? 0 : ((__Float)n).nDecimals > 0 ? ((__Float)n).nDecimals - 1 : (int)Core.wDecimals;
 
 		public static string Str3(__Float f, uint nLen, uint nDec) => Format((double)f, (int)nLen, (int)nDec);
 		public static string Str(__Usual n, __Usual nLen = default, __Usual nDec = default)
@@ -324,7 +340,7 @@ namespace XSharp.RT
 			return s.Length > len ? new string('*', len) : s.PadLeft(len);
 		}
 
-		public static string StrZero(__Usual n, int nLen, int nDec = 0)
+		public static string StrZero(__Usual n, int nLen, __Usual nDec = default)
 		{
 			string s = Str(n, nLen, nDec);
 			bool lNeg = s.Contains("-");

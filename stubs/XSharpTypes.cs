@@ -60,7 +60,9 @@ namespace XSharp
 	public struct __Float : IComparable
 	{
 		internal readonly double v;
-		public __Float(double value) { v = value; }
+		internal readonly int nDecimals;	// the decimals it was written with, plus one; 0: SetDecimal's
+		public __Float(double value) { v = value; nDecimals = 0; }
+		internal __Float(double value, int nDec) { v = value; nDecimals = nDec + 1; }
 		public static implicit operator __Float(double d) => new __Float(d);
 		public static implicit operator __Float(long l) => new __Float(l);
 		public static implicit operator double(__Float f) => f.v;

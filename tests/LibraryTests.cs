@@ -16,7 +16,7 @@ public class CallerWindow : VO.DataWindow
 }
 
 // the library's jobs for callers (jobs 16-23)
-public unsafe class LibraryTests : IDisposable
+public unsafe partial class LibraryTests : IDisposable
 {
 	private readonly CallerWindow oWin = new CallerWindow();
 	private int nRow;
