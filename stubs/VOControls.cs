@@ -128,7 +128,7 @@ namespace VO
 			_ = oSurface.Handle;
 		}
 
-		protected virtual System.Windows.Forms.Control __CreateSurface() => new Surface<System.Windows.Forms.Control>.Of(this);
+		protected virtual System.Windows.Forms.Control __CreateSurface() => new ControlSurface(this);
 
 		public virtual __Usual Origin
 		{
@@ -196,17 +196,14 @@ namespace VO
 	}
 
 	// a Windows Forms control whose messages go through the VO object first
-	internal static class Surface<T> where T : System.Windows.Forms.Control, new()
+	internal class ControlSurface : System.Windows.Forms.Control, ISurface
 	{
-		internal class Of : System.Windows.Forms.Control, ISurface
+		public EventContext VOObject { get; }
+		public ControlSurface(EventContext oOwner) { VOObject = oOwner; }
+		public void Deliver(ref Message m) => WndProc(ref m);
+		protected override void WndProc(ref Message m)
 		{
-			public EventContext VOObject { get; }
-			public Of(EventContext oOwner) { VOObject = oOwner; }
-			public void Deliver(ref Message m) => WndProc(ref m);
-			protected override void WndProc(ref Message m)
-			{
-				if (!VOObject.__Route(ref m) && !((Control)VOObject).__Default(ref m)) base.WndProc(ref m);
-			}
+			if (!VOObject.__Route(ref m)) base.WndProc(ref m);
 		}
 	}
 
@@ -294,7 +291,7 @@ namespace VO
 			}
 		}
 
-		public virtual __Usual FocusSelect { get => wFocusSel; set => wFocusSel = (int)value; }
+		public virtual __Usual FocusSelect { set => wFocusSel = (int)value; }
 
 		public override __Usual ReadOnly
 		{
@@ -550,7 +547,7 @@ namespace VO
 
 		public bool IsEditPos(int nPos) => nPos >= 1 && nPos <= iTemplLen && "9#ANX!LY".IndexOf(sTemplate[nPos - 1]) >= 0 || cType == "N" && nPos >= 1 && nPos <= iTemplLen && "$*".IndexOf(sTemplate[nPos - 1]) >= 0;
 
-		public int NextEditPos(int nPos)
+		private int NextEditPos(int nPos)
 		{
 			for (int i = Math.Max(nPos, 1); i <= iTemplLen; i++)
 				if (IsEditPos(i)) return i;

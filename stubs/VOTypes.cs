@@ -88,7 +88,6 @@ namespace VO
 			}
 		}
 		public Dimension Size => new Dimension(oImage?.Width ?? 0, oImage?.Height ?? 0);
-		public unsafe void* Handle() => oImage == null ? null : (void*)1;
 	}
 
 	public class Icon
@@ -159,7 +158,6 @@ namespace VO
 		public virtual string ValType => cType;
 		public virtual int Length => nLength;
 		public virtual int Decimals => nDecimals;
-		public virtual HyperLabel HyperLabel => oHyperLabel;
 
 		public virtual __Usual Val(string cString) => RT.Unformat(cString, cPicture, cType);
 

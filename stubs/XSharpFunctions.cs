@@ -63,9 +63,7 @@ namespace XSharp.Core
 		public static string DiskName() => System.IO.Path.GetPathRoot(Environment.CurrentDirectory).TrimEnd(':', '\\', '/') is string s && s.Length > 0 ? s : "C";
 
 		public static uint SetDecimalSep() => wDecSep;
-		public static uint SetDecimalSep(uint w) { uint old = wDecSep; wDecSep = w; return old; }
 		public static uint SetThousandSep() => wThousSep;
-		public static uint SetThousandSep(uint w) { uint old = wThousSep; wThousSep = w; return old; }
 		public static uint SetDecimal() => wDecimals;
 		public static uint SetDecimal(uint n) { uint old = wDecimals; wDecimals = n; return old; }
 		public static bool SetFixed(bool l) { bool old = lFixed; lFixed = l; return old; }
@@ -440,8 +438,6 @@ namespace XSharp.RT
 					return Val(sb.ToString());
 				case "D":
 					return CToD(c);
-				case "L":
-					return c.Trim().ToUpperInvariant().StartsWith("T") || c.Trim().ToUpperInvariant().StartsWith("Y");
 				default:
 					string cTempl = cPicture != null && cPicture.StartsWith("@") ? (cPicture.IndexOf(' ') < 0 ? "" : cPicture.Substring(cPicture.IndexOf(' ') + 1)) : cPicture ?? "";
 					if (cTempl == "") return c;

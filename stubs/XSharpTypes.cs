@@ -53,11 +53,10 @@ namespace XSharp
 		private readonly IntPtr p;
 		public __Psz(IntPtr ptr) { p = ptr; }
 		public static implicit operator IntPtr(__Psz psz) => psz.p;
-		public static unsafe implicit operator void*(__Psz psz) => (void*)psz.p;
 		public override string ToString() => Marshal.PtrToStringAnsi(p);
 	}
 
-	public struct __Float : IComparable
+	public struct __Float
 	{
 		internal readonly double v;
 		internal readonly int nDecimals;	// the decimals it was written with, plus one; 0: SetDecimal's
@@ -77,7 +76,6 @@ namespace XSharp
 		public static bool operator >(__Float a, __Float b) => a.v > b.v;
 		public static bool operator <=(__Float a, __Float b) => a.v <= b.v;
 		public static bool operator >=(__Float a, __Float b) => a.v >= b.v;
-		public int CompareTo(object o) => v.CompareTo(((__Float)o).v);
 		public override bool Equals(object o) => o is __Float f && f.v == v;
 		public override int GetHashCode() => v.GetHashCode();
 		public override string ToString() => v.ToString(CultureInfo.InvariantCulture);
@@ -114,11 +112,7 @@ namespace XSharp
 		public __Array(__Usual[] items) { aItems = new List<__Usual>(items ?? new __Usual[0]); }
 		public int Length => aItems.Count;
 		public __Usual this[int index] { get => aItems[index]; set => aItems[index] = value; }
-		public __Usual this[int index, int index2]
-		{
-			get => ((IIndexer)aItems[index])[index2];
-			set { var u = aItems[index]; ((__Array)u)[index2] = value; }
-		}
+		public __Usual this[int index, int index2] => ((IIndexer)aItems[index])[index2];
 	}
 
 	public struct __Usual : IIndexer
