@@ -95,7 +95,7 @@ namespace VO
 			new Point(p.X, (oContainer == null ? Screen.PrimaryScreen.Bounds.Height : oContainer.ClientSize.Height) - p.Y - nHeight);
 	}
 
-	public class Control : EventContext
+	public abstract class Control : EventContext
 	{
 		private const uint WS_VISIBLE = 0x10000000;
 		protected object oFormSurface;
@@ -128,7 +128,7 @@ namespace VO
 			_ = oSurface.Handle;
 		}
 
-		protected virtual System.Windows.Forms.Control __CreateSurface() => new ControlSurface(this);
+		protected abstract System.Windows.Forms.Control __CreateSurface();
 
 		public virtual __Usual Origin
 		{
@@ -196,17 +196,6 @@ namespace VO
 	}
 
 	// a Windows Forms control whose messages go through the VO object first
-	internal class ControlSurface : System.Windows.Forms.Control, ISurface
-	{
-		public EventContext VOObject { get; }
-		public ControlSurface(EventContext oOwner) { VOObject = oOwner; }
-		public void Deliver(ref Message m) => WndProc(ref m);
-		protected override void WndProc(ref Message m)
-		{
-			if (!VOObject.__Route(ref m)) base.WndProc(ref m);
-		}
-	}
-
 	internal class EditSurface : TextBox, ISurface
 	{
 		public EventContext VOObject { get; }
@@ -261,7 +250,7 @@ namespace VO
 		}
 	}
 
-	public class TextControl : Control
+	public abstract class TextControl : Control
 	{
 		public TextControl(object oOwner, object xID, object oPoint, object oDimension, object kStyle = null) : base(oOwner, xID, oPoint, oDimension, kStyle) { }
 		public virtual string CurrentText { get => oSurface.Text; set => oSurface.Text = value; }
@@ -713,14 +702,14 @@ namespace VO
 		protected override System.Windows.Forms.Control __CreateSurface() => new CustomSurface(this);
 	}
 
-	public class ScrollBar : Control
+	public abstract class ScrollBar : Control
 	{
 		public ScrollBar(object oOwner, object xID, object oPoint, object oDimension, object kStyle = null) : base(oOwner, xID, oPoint, oDimension, kStyle) { }
 		public virtual Range Range { get; set; } = new Range(0, 100);
 		public virtual __Usual Position { get; set; } = 0;
 	}
 
-	public class Spinner : ScrollBar
+	public abstract class Spinner : ScrollBar
 	{
 		public Spinner(object oOwner, object xID, object oPoint, object oDimension, object kStyle = null) : base(oOwner, xID, oPoint, oDimension, kStyle) { }
 		public virtual Control Client { get; set; }
