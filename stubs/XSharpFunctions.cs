@@ -401,19 +401,18 @@ namespace XSharp.RT
 			if (d < 0 && Math.Round(d, nDec) != 0) cWhole = "-" + cWhole;
 			if (cWhole.Length > nInt) return new string('*', cTempl.Length);
 			var sb = new StringBuilder();
-			// whole part: fill from the right
+			// whole part: fill from the right; a blank $ or * position shows itself
 			string cWholeTempl = nDot < 0 ? cTempl : cTempl.Substring(0, nDot);
 			int nWhole = cWhole.Length - 1;
-			char cFill = cWholeTempl.Contains("*") ? '*' : cWholeTempl.Contains("$") ? '$' : ' ';
 			for (int i = cWholeTempl.Length - 1; i >= 0; i--)
 			{
 				char t = cWholeTempl[i];
 				if (IsDigitChar(t))
-					sb.Insert(0, nWhole >= 0 ? cWhole[nWhole--] : cFill);
+					sb.Insert(0, nWhole >= 0 ? cWhole[nWhole--] : t == '9' || t == '#' ? ' ' : t);
 				else if (t == ',')
-					sb.Insert(0, nWhole < 0 ? cFill : cWhole[nWhole] == '-' ? cWhole[nWhole--] : (char)Core.wThousSep);
+					sb.Insert(0, nWhole < 0 ? ' ' : cWhole[nWhole] == '-' ? cWhole[nWhole--] : (char)Core.wThousSep);
 				else
-					sb.Insert(0, lInsert ? t : cFill);
+					sb.Insert(0, lInsert ? t : ' ');
 			}
 			if (nDot >= 0)
 			{

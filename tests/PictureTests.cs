@@ -80,6 +80,32 @@ public unsafe partial class MainWindowTests
 		Assert.Equal(nf.CurrencySymbol + "     12.00", Ui.Text(cur));
 	}
 
+	// a $ symbol is also a picture character: a digit position that shows $ where it is blank
+	[Fact]
+	public void CurrencyPicture_WithADollarSymbolKeepsItsDigits()
+	{
+		var oCulture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("en-US");
+		try
+		{
+			var cur = new rightSLE(oWin, 201, new VO.Point(10, 10), new VO.Dimension(160, 22));
+			cur.FieldSpec = new __Usual(new Mini::CURRENCY_FS());
+			cur.Value = 0;
+			Ui.Focus(cur);
+			Ui.Type(cur, "1234");
+			Assert.Equal("$  1,234.00", Ui.Text(cur));
+			Assert.Equal(1234.0, (double)cur.Value);
+			cur.TextValue = "";
+			cur.Selection = new __Usual(new VO.Selection(0, -1));
+			Ui.Type(cur, "999999");
+			Assert.Equal("$999,999.00", Ui.Text(cur));
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = oCulture;
+		}
+	}
+
 	[Fact]
 	public void MySLE_SetsItsValueThroughTheFormattedString()
 	{

@@ -23,7 +23,7 @@ public class rightSLEFormattedString : VO.__FormattedString
 			if (Instr("$", sPicture))
 			{
 				int pictureLength = sPicture != null ? sPicture.Length : 0;
-				picture = Right(sPicture, checked((uint)pictureLength - RAt("$", sPicture) - 1));
+				picture = LTrim(Right(sPicture, checked((uint)pictureLength - RAt("$", sPicture))));
 				currencySymbol = (string)__InternalSend(new __Usual((object)oEditOwner), "CurrencySymbol", new __Usual[0]);
 				if (!Empty(currencySymbol))
 				{
