@@ -170,7 +170,7 @@ namespace VO
 			get => oToolTip?.GetToolTip(oSurface) ?? "";
 			set
 			{
-				oToolTip = oToolTip ?? new ToolTip();
+				oToolTip = oToolTip ?? new ToolTip { ShowAlways = true };
 				oToolTip.SetToolTip(oSurface, (string)value);
 			}
 		}

@@ -87,17 +87,21 @@ namespace VOWin32APILibrary
 			return hOld;
 		}
 
+		// the control that has the keyboard focus, whether or not its form is active
 		public static void* GetFocus()
 		{
-			for (var f = Form.ActiveForm; f != null; )
-			{
-				var c = f.ActiveControl;
-				while (c is ContainerControl cc && cc.ActiveControl != null) c = cc.ActiveControl;
-				if (c != null && c.Focused) return (void*)c.Handle;
-				break;
-			}
+			foreach (Form f in Application.OpenForms)
+				if (__Focused(f) is System.Windows.Forms.Control c) return (void*)c.Handle;
 			var oLast = System.Windows.Forms.Control.FromHandle(hFocus);
 			return oLast != null && !oLast.IsDisposed ? (void*)hFocus : null;
+		}
+
+		private static System.Windows.Forms.Control __Focused(System.Windows.Forms.Control oParent)
+		{
+			if (oParent.Focused) return oParent;
+			foreach (System.Windows.Forms.Control c in oParent.Controls)
+				if (__Focused(c) is System.Windows.Forms.Control oFound) return oFound;
+			return null;
 		}
 
 		public static void* GetParent(void* hWnd) => (void*)(System.Windows.Forms.Control.FromHandle((IntPtr)hWnd)?.Parent?.Handle ?? IntPtr.Zero);

@@ -104,6 +104,16 @@ public unsafe partial class MainWindowTests : IDisposable
 		Ui.Key(sle, 40);
 		Assert.True(Win32.GetFocus() == calc.Handle());
 	}
+
+	[Fact]
+	public void Enter_MovesOnFromTheFieldThatAClickFocused()
+	{
+		var sle = Field<rightSLE>("oDCslentest2");
+		Control.FromHandle((IntPtr)sle.Handle()).Focus();
+		Ui.Pump();
+		Keyboard.Press(sle, Keys.Return);
+		Assert.True(Control.FromHandle((IntPtr)Field<pbCalcSlE>("oDCslenTest3").Handle()).Focused);
+	}
 }
 
 public unsafe partial class MainWindowTests
