@@ -241,6 +241,8 @@ namespace VOWin32APILibrary
 				oMenu.BeginInvoke((Action)oMenu.Dispose);
 			};
 			oTarget.ContextMenuStrip = oMenu;
+			// the menu takes the mouse while it is up, as Win32's does
+			oTarget.Capture = false;
 			oMenu.Show(oTarget, oTarget.PointToClient(new System.Drawing.Point(x, y)));
 			return true;
 		}

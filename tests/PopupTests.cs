@@ -132,10 +132,11 @@ public unsafe partial class MainWindowTests
 	{
 		var dte = Field<DateSle>("oDCsledTest1");
 		var oSurface = Control.FromHandle((IntPtr)dte.Handle());
-		Ui.Send(dte, Ui.WM_RBUTTONUP, 0, 5 | 5 << 16);
-		Assert.Equal(new[] { "Today", "Calendar" }, oSurface.ContextMenuStrip.Items.Cast<ToolStripItem>().Select(x => x.Text));
-		oSurface.ContextMenuStrip.Items[0].PerformClick();
-		Ui.Pump();
+		Ui.Mouse(oSurface.PointToScreen(new System.Drawing.Point(5, 5)), 3);
+		var oMenu = oSurface.ContextMenuStrip;
+		Assert.Equal(new[] { "Today", "Calendar" }, oMenu.Items.Cast<ToolStripItem>().Select(x => x.Text));
+		var r = oMenu.Items[0].Bounds;
+		Ui.Mouse(oMenu.PointToScreen(new System.Drawing.Point(r.X + r.Width / 2, r.Y + r.Height / 2)), 1);
 		Assert.Equal(RT.DToC(RT.Today()), Ui.Text(dte));
 		bool lOpened = false;
 		Ui.OnModal(f => { lOpened = Calendar(f) != null; Ui.Send(Calendar(f), Ui.WM_KEYUP, 27); });
