@@ -111,6 +111,8 @@ public unsafe partial class LibraryTests : IDisposable
 		Assert.Equal(30.0, (double)sle.Value);
 		Ui.Type(sle, "C");
 		Assert.Equal(0.0, (double)sle.Value);
+		Ui.Type(sle, "2+3^2=");
+		Assert.Equal(25.0, (double)sle.Value);
 		Ui.Type(sle, "6/0+");
 		Assert.Equal("Error", Ui.Text(sle).Trim());
 	}

@@ -80,9 +80,9 @@ public unsafe partial class MainWindowTests
 		Assert.Equal(nf.CurrencySymbol + "     12.00", Ui.Text(cur));
 	}
 
-	// a $ symbol is also a picture character: a digit position that shows $ where it is blank
+	// a $ symbol is also a picture character: a digit position that shows $ where it is blank; a longer symbol is taken out whole
 	[Fact]
-	public void CurrencyPicture_WithADollarSymbolKeepsItsDigits()
+	public void CurrencyPicture_WithADollarOrALongerSymbolKeepsItsDigits()
 	{
 		var oCulture = CultureInfo.CurrentCulture;
 		CultureInfo.CurrentCulture = new CultureInfo("en-US");
@@ -99,6 +99,13 @@ public unsafe partial class MainWindowTests
 			cur.Selection = new __Usual(new VO.Selection(0, -1));
 			Ui.Type(cur, "999999");
 			Assert.Equal("$999,999.00", Ui.Text(cur));
+			CultureInfo.CurrentCulture = new CultureInfo("de-CH");
+			var chf = new rightSLE(oWin, 202, new VO.Point(10, 40), new VO.Dimension(160, 22));
+			chf.FieldSpec = new __Usual(new Mini::CURRENCY_FS());
+			chf.Value = 0;
+			Ui.Focus(chf);
+			Ui.Type(chf, "1234.5");
+			Assert.Equal("CHF   1,234.50", Ui.Text(chf));
 		}
 		finally
 		{

@@ -119,12 +119,15 @@ public unsafe partial class MainWindowTests
 			cYear = oYearSle.CurrentText;
 			Keyboard.Press(oYearSle, Keys.Return);
 			cYear += " " + oCal.CurrentDate.ToString();
+			for (int i = 0; i < 3; i++) Ui.Key(oCal, 33);
+			Ui.Send(oCal, 0x0007);
+			cYear += " " + oCal.CurrentDate.ToString();
 			Keyboard.Press(oCal, Keys.Return);
 		});
 		Ui.Send(dte, Ui.WM_LBUTTONDBLCLK);
 		Assert.Equal("03/05/2009", cMonth);
-		Assert.Equal("2010 03/05/2010", cYear);
-		Assert.Equal("03/05/2010", Ui.Text(dte));
+		Assert.Equal("2010 03/05/2010 12/05/2009", cYear);
+		Assert.Equal("12/05/2009", Ui.Text(dte));
 	}
 
 	[Fact]
@@ -185,6 +188,7 @@ public unsafe partial class MainWindowTests
 			Show("Button9", "oCCBSquareRoot");
 			Show("oCCBClear", "Button4", "oCCBInvert");
 			Show("oCCBClear", "Button2", "oCCBPower", "Button1", "Button0", "oCCBEquals");
+			Show("oCCBClear", "Button2", "oCCBPlus", "Button3", "oCCBPower", "Button2", "oCCBEquals");
 			Show("oCCBClear", "Button5", "Button0", "oCCBPercent", "Button8", "oCCBEquals");
 			Show("oCCBClear", "Button7", "oCCBMemPlus", "oCCBMemPlus", "oCCBMemTimes", "oCCBClear", "oCCBMemRecall");
 			Show("oCCBMemMinus", "oCCBMemClear", "oCCBClearEntry");
@@ -192,7 +196,7 @@ public unsafe partial class MainWindowTests
 			Show("oCCBClear", "Button8", "oCCBMinus", "Button1", "oCCBDot", "Button5", "oCCBEquals", "oCCQuitButton");
 		});
 		Ui.Click(Ui.Get<SLEButton>(calc, "ButtonControl"));
-		Assert.Equal("3.|0.25|1024.|4.|          98.|0.0|Error|6.5|", cShown);
+		Assert.Equal("3.|0.25|1024.|25.|4.|          98.|0.0|Error|6.5|", cShown);
 		Assert.Equal(cBefore, Ui.Text(calc));
 	}
 

@@ -60,6 +60,11 @@ public unsafe partial class LibraryTests
 		Ui.Click(Ui.Get<SLEButton>(dte, "ButtonControl"));
 		Assert.Equal("max", cTip);
 		Assert.Equal(RT.DToC(RT.Today() + 2), Ui.Text(dte));
+		dte.DoubleAsToday = false;
+		bool lOpened = false;
+		Ui.OnModal(f => { lOpened = true; Ui.Send(Ui.VO<PECalendar>(f.Controls[0]), Ui.WM_KEYUP, 27); });
+		Ui.Send(dte, Ui.WM_LBUTTONDBLCLK);
+		Assert.True(lOpened);
 	}
 
 	private static int Caret(rightSLE c) => ((VO.Selection)__Usual.ToObject(c.Selection)).Start;
@@ -101,6 +106,20 @@ public unsafe partial class LibraryTests
 			Ui.Focus(b);
 			Ui.Focus(a);
 			Assert.Equal(0, Caret(a));
+			a.ProcessNumericFocus = false;
+			Ui.Focus(b);
+			Ui.Focus(a);
+			Assert.Equal(Ui.Text(a).IndexOf('.'), Caret(a));
+			a.ObeyFocus = false;
+			a.Selection = new __Usual(new VO.Selection(2, 2));
+			Ui.Focus(b);
+			Ui.Focus(a);
+			Assert.Equal(2, Caret(a));
+			a.ProcessEnterKey = false;
+			a.ProcessArrowKeys = false;
+			Keyboard.Press(a, Keys.Return);
+			Ui.Key(a, 40);
+			Assert.True(Win32.GetFocus() == a.Handle());
 		}
 		finally
 		{

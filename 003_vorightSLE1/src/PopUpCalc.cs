@@ -387,7 +387,7 @@ public class PopUpCalc : _PopUpCalc
                 nEditLevel = 0;
                 nOpLevel = 1;
             }
-            else if (Core.Instr(sKey, "+/-*") && nOpLevel == 2) // operator
+            else if (Core.Instr(sKey, "^+/-*") && nOpLevel == 2) // operator
             {
                 OperandY = StringToFloat((string)oDCDisplayZ.CurrentText);
                 if (PendingOperator == "%")

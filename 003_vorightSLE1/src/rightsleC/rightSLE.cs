@@ -95,7 +95,7 @@ public unsafe partial class rightSLE : VO.SingleLineEdit
     {
         set
         {
-            if (!RT.Empty(value))
+            if (!RT.IsNil(value))
             {
                 lDoubleAsToday = value;
             }
@@ -126,7 +126,7 @@ public unsafe partial class rightSLE : VO.SingleLineEdit
     {
         set
         {
-            if (!RT.Empty(value))
+            if (!RT.IsNil(value))
             {
                 lObeyFocusRuleAlways = value;
             }
@@ -226,7 +226,7 @@ public unsafe partial class rightSLE : VO.SingleLineEdit
     {
         set
         {
-            if (!RT.Empty(value))
+            if (!RT.IsNil(value))
             {
                 lturnOffArrows = !value;
             }
@@ -237,7 +237,7 @@ public unsafe partial class rightSLE : VO.SingleLineEdit
     {
         set
         {
-            if (!RT.Empty(value))
+            if (!RT.IsNil(value))
             {
                 lAllowNumericFocus = !value;
             }
@@ -248,7 +248,7 @@ public unsafe partial class rightSLE : VO.SingleLineEdit
     {
         set
         {
-            if (!RT.Empty(value))
+            if (!RT.IsNil(value))
             {
                 lTurnOffEnter = !value;
             }
@@ -1166,7 +1166,7 @@ public unsafe partial class rightSLE : VO.SingleLineEdit
                 {
                     if (Core.Instr(cCurSymbol, cText))
                     {
-                        cText = Core.Stuff(cText, Core.At(cCurSymbol, cText), Core.At(cCurSymbol, cText), " ");
+                        cText = Core.Stuff(cText, Core.At(cCurSymbol, cText), RT.Len(cCurSymbol), Core.Space(RT.Len(cCurSymbol)));
                         if (!lTruePicture)
                         {
                             dwStringLen -= 1;

@@ -586,6 +586,7 @@ public unsafe class PECalendar : VO.CustomControl
 			((VO.Control)this.oYearVS).Hide();
 			((XSharp.VObject)this.oYearSle).Destroy();
 			((XSharp.VObject)this.oYearVS).Destroy();
+			this.oYearSle = null;
 		}
 	}
 	[XSharp.Internal.ClipperCallingConvention(new string[] { })]

@@ -265,7 +265,7 @@ public class inlineCalcSLE : rightSLE
 
             nOpLevel = 1;
         }
-        else if (Instr(sKey, "+/-*") && nOpLevel == 2)
+        else if (Instr(sKey, "^+/-*") && nOpLevel == 2)
         {
             SecondOperand = StringToFloat(this.CurrentText);
 

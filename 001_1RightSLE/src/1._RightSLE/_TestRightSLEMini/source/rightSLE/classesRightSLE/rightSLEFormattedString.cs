@@ -33,7 +33,7 @@ public class rightSLEFormattedString : VO.__FormattedString
 			if (XSharp.Core.Functions.Instr("$", sPicture))
 			{
 				int nPictureLen = (object)sPicture != null ? sPicture.Length : 0;
-				cNew = XSharp.Core.Functions.Right(sPicture, checked((uint)nPictureLen - XSharp.Core.Functions.RAt("$", sPicture) - 1u));
+				cNew = XSharp.Core.Functions.LTrim(XSharp.Core.Functions.Right(sPicture, checked((uint)nPictureLen - XSharp.Core.Functions.RAt("$", sPicture))));
 				cSymbol = (string)XSharp.RT.Functions.__InternalSend(new __Usual((object)oEditOwner), "CurrencySymbol", new __Usual[0]);
 				if (!XSharp.RT.Functions.Empty(cSymbol))
 				{
