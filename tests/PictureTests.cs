@@ -86,12 +86,17 @@ public unsafe partial class MainWindowTests
 	{
 		var oCulture = CultureInfo.CurrentCulture;
 		CultureInfo.CurrentCulture = new CultureInfo("en-US");
+		rightSLE CurrencyField(int nID, int nY)
+		{
+			var c = new rightSLE(oWin, nID, new VO.Point(10, nY), new VO.Dimension(160, 22));
+			c.FieldSpec = new __Usual(new Mini::CURRENCY_FS());
+			c.Value = 0;
+			Ui.Focus(c);
+			return c;
+		}
 		try
 		{
-			var cur = new rightSLE(oWin, 201, new VO.Point(10, 10), new VO.Dimension(160, 22));
-			cur.FieldSpec = new __Usual(new Mini::CURRENCY_FS());
-			cur.Value = 0;
-			Ui.Focus(cur);
+			var cur = CurrencyField(201, 10);
 			Ui.Type(cur, "1234");
 			Assert.Equal("$  1,234.00", Ui.Text(cur));
 			Assert.Equal(1234.0, (double)cur.Value);
@@ -100,10 +105,7 @@ public unsafe partial class MainWindowTests
 			Ui.Type(cur, "999999");
 			Assert.Equal("$999,999.00", Ui.Text(cur));
 			CultureInfo.CurrentCulture = new CultureInfo("de-CH");
-			var chf = new rightSLE(oWin, 202, new VO.Point(10, 40), new VO.Dimension(160, 22));
-			chf.FieldSpec = new __Usual(new Mini::CURRENCY_FS());
-			chf.Value = 0;
-			Ui.Focus(chf);
+			var chf = CurrencyField(202, 40);
 			Ui.Type(chf, "1234.5");
 			Assert.Equal("CHF   1,234.50", Ui.Text(chf));
 		}
