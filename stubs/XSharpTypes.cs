@@ -27,12 +27,10 @@ namespace XSharp
 		public virtual __Usual Destroy(params __Usual[] args) => __Usual._NIL;
 	}
 
-	public delegate TResult UsualMapper<T, TResult>(T arg);
-
 	public class CodeBlock
 	{
-		private readonly UsualMapper<__Usual, __Usual> oBlock;
-		public CodeBlock(UsualMapper<__Usual, __Usual> block, string source) { oBlock = block; }
+		private readonly Func<__Usual, __Usual> oBlock;
+		public CodeBlock(Func<__Usual, __Usual> block, string source) { oBlock = block; }
 		public __Usual Eval(__Usual arg) => oBlock(arg);
 	}
 

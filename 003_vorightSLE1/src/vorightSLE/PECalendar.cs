@@ -635,7 +635,7 @@ public unsafe class PECalendar : VO.CustomControl
 	}
 	public virtual System.UInt32 isInHoliday(XSharp.__Date dThis)
 	{
-		System.UInt32 RetVal = XSharp.RT.Functions.Empty(this.aHolidays) ? 0u : XSharp.RT.Functions.AScan(this.aHolidays, new CodeBlock(new UsualMapper<XSharp.__Usual, XSharp.__Usual>( elm => (XSharp.__Usual) XSharp.__Usual.__InexactEquals(((XSharp.IIndexer)elm)[0], (XSharp.__Usual) dThis))," {|elm| elm[1] = dThis}"));
+		System.UInt32 RetVal = XSharp.RT.Functions.Empty(this.aHolidays) ? 0u : XSharp.RT.Functions.AScan(this.aHolidays, new CodeBlock(new Func<XSharp.__Usual, XSharp.__Usual>( elm => (XSharp.__Usual) XSharp.__Usual.__InexactEquals(((XSharp.IIndexer)elm)[0], (XSharp.__Usual) dThis))," {|elm| elm[1] = dThis}"));
 		System.UInt32 dwPos = RetVal;
 		return dwPos;
 	}
