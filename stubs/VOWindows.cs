@@ -260,7 +260,7 @@ namespace XSharp
 	public class WinFormVOWindow : Form
 	{
 		public WinFormVOWindowHost VOWindowHost { get; set; }
-		public static void Initialize() => VOGUIClasses.Functions.__n9f7b49565799606c48825301();
+		public static void Initialize() => VOGUIClasses.Functions.Init1();
 
 		protected override bool ProcessDialogKey(Keys keyData) =>
 			VOWindowHost != null && VOWindowHost.ProcessDialogKey(keyData) || base.ProcessDialogKey(keyData);
@@ -295,9 +295,9 @@ namespace VOGUIClasses
 {
 	public static class Functions
 	{
-		public static void __n9f7b49565799606c48825301() => VOWin32APILibrary.NativeShim.Register();
-		public static void __nb48c829099b42095ad405f29() { }
-		public static void __n8d3551ed425ab232d0c4330b() { }
+		public static void Init1() => VOWin32APILibrary.NativeShim.Register();
+		public static void Init3() { }
+		public static void Exit() { }
 	}
 }
 
@@ -305,8 +305,8 @@ namespace VORDDClasses
 {
 	public static class Functions
 	{
-		public static void __n9f7b49565799606c48825301() { }
-		public static void __n8d3551ed425ab232d0c4330b() { }
+		public static void Init1() { }
+		public static void Exit() { }
 	}
 }
 
@@ -314,7 +314,7 @@ namespace VOSystemClasses
 {
 	public static class Functions
 	{
-		public static void __n9f7b49565799606c48825301() { }
-		public static void __n8d3551ed425ab232d0c4330b() { }
+		public static void Init1() { }
+		public static void Exit() { }
 	}
 }

@@ -19,8 +19,8 @@ namespace VOWin32APILibrary
 		private static IntPtr pClipboard;
 		private static int nMenus;
 
-		public static void __n9f7b49565799606c48825301() => NativeShim.Register();
-		public static void __n8d3551ed425ab232d0c4330b() { }
+		public static void Init1() => NativeShim.Register();
+		public static void Exit() { }
 
 		#region messages
 		// the key state follows the key messages that the windows get, as Win32's does

@@ -83,8 +83,8 @@ namespace XSharp.RT
 		private static readonly string cDateFormat = "MM/DD/YYYY";
 
 		// init and exit procedures of the runtime libraries
-		public static void __n9f7b49565799606c48825301() { }
-		public static void __n8d3551ed425ab232d0c4330b() { }
+		public static void Init1() { }
+		public static void Exit() { }
 
 		#region late binding
 		private static PropertyInfo FindProperty(Type t, string name, bool lSet)
@@ -506,7 +506,7 @@ namespace XSharp.VO
 {
 	public static class Functions
 	{
-		public static void __n9f7b49565799606c48825301() { }
-		public static void __n8d3551ed425ab232d0c4330b() { }
+		public static void Init1() { }
+		public static void Exit() { }
 	}
 }

@@ -134,11 +134,11 @@ namespace vorightSLE
 		[SuppressUnmanagedCodeSecurity]
 		internal static extern unsafe bool ClientToScreen(void* hwnd, ref winPoint lpPoint);
 
-		public static void __n9f7b49565799606c48825301()
+		public static void Init1()
 		{
 		}
 
-		public static void __n8d3551ed425ab232d0c4330b()
+		public static void Exit()
 		{
 		}
 

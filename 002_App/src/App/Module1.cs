@@ -12,14 +12,14 @@ internal static class Module1 {
             RuntimeState.CompilerOptionVO13 = false;
             RuntimeState.CompilerOptionFox2 = false;
             RuntimeState.Dialect = XSharpDialect.Vulcan;
-            global::VOGUIClasses.Functions.__n9f7b49565799606c48825301();
-            global::VORDDClasses.Functions.__n9f7b49565799606c48825301();
-            global::vorightSLE.Functions.__n9f7b49565799606c48825301();
-            global::VOSystemClasses.Functions.__n9f7b49565799606c48825301();
-            global::XSharp.RT.Functions.__n9f7b49565799606c48825301();
-            global::XSharp.VO.Functions.__n9f7b49565799606c48825301();
+            global::VOGUIClasses.Functions.Init1();
+            global::VORDDClasses.Functions.Init1();
+            global::vorightSLE.Functions.Init1();
+            global::VOSystemClasses.Functions.Init1();
+            global::XSharp.RT.Functions.Init1();
+            global::XSharp.VO.Functions.Init1();
             global::TestRightSLEonHybrid.Exe.Functions.RunInitProcedures();
-            global::VOGUIClasses.Functions.__nb48c829099b42095ad405f29();
+            global::VOGUIClasses.Functions.Init3();
         }
         catch (global::System.Exception e) {
             throw new global::System.Exception("Error when executing code in INIT procedure(s)", e);
@@ -28,12 +28,12 @@ internal static class Module1 {
 
     // EXIT PROCEDURE section
     internal static void ShutdownRuntime() {
-        global::VOGUIClasses.Functions.__n8d3551ed425ab232d0c4330b();
-        global::VORDDClasses.Functions.__n8d3551ed425ab232d0c4330b();
-        global::vorightSLE.Functions.__n8d3551ed425ab232d0c4330b();
-        global::VOSystemClasses.Functions.__n8d3551ed425ab232d0c4330b();
-        global::XSharp.RT.Functions.__n8d3551ed425ab232d0c4330b();
-        global::XSharp.VO.Functions.__n8d3551ed425ab232d0c4330b();
+        global::VOGUIClasses.Functions.Exit();
+        global::VORDDClasses.Functions.Exit();
+        global::vorightSLE.Functions.Exit();
+        global::VOSystemClasses.Functions.Exit();
+        global::XSharp.RT.Functions.Exit();
+        global::XSharp.VO.Functions.Exit();
         global::TestRightSLEonHybrid.Exe.Functions.RunExitProcedures();
     }
 }

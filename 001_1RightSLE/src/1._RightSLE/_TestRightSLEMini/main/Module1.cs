@@ -18,14 +18,14 @@ internal static class Module1
 			global::XSharp.RuntimeState.CompilerOptionVO13 = false;
 			global::XSharp.RuntimeState.CompilerOptionFox2 = false;
 			global::XSharp.RuntimeState.Dialect = global::XSharp.XSharpDialect.Vulcan;
-			global::VOGUIClasses.Functions.__n9f7b49565799606c48825301();
-			global::vorightSLE.Functions.__n9f7b49565799606c48825301();
-			global::VOSystemClasses.Functions.__n9f7b49565799606c48825301();
-			global::VOWin32APILibrary.Functions.__n9f7b49565799606c48825301();
-			global::XSharp.RT.Functions.__n9f7b49565799606c48825301();
-			global::XSharp.VO.Functions.__n9f7b49565799606c48825301();
+			global::VOGUIClasses.Functions.Init1();
+			global::vorightSLE.Functions.Init1();
+			global::VOSystemClasses.Functions.Init1();
+			global::VOWin32APILibrary.Functions.Init1();
+			global::XSharp.RT.Functions.Init1();
+			global::XSharp.VO.Functions.Init1();
 			global::TestRightSLEMini.Exe.Functions.InitializeApp();
-			global::VOGUIClasses.Functions.__nb48c829099b42095ad405f29();
+			global::VOGUIClasses.Functions.Init3();
 		}
 		catch (global::System.Exception ex)
 		{
@@ -34,12 +34,12 @@ internal static class Module1
 	}
 	internal static void RunExitProcedures()
 	{
-		global::VOGUIClasses.Functions.__n8d3551ed425ab232d0c4330b();
-		global::vorightSLE.Functions.__n8d3551ed425ab232d0c4330b();
-		global::VOSystemClasses.Functions.__n8d3551ed425ab232d0c4330b();
-		global::VOWin32APILibrary.Functions.__n8d3551ed425ab232d0c4330b();
-		global::XSharp.RT.Functions.__n8d3551ed425ab232d0c4330b();
-		global::XSharp.VO.Functions.__n8d3551ed425ab232d0c4330b();
+		global::VOGUIClasses.Functions.Exit();
+		global::vorightSLE.Functions.Exit();
+		global::VOSystemClasses.Functions.Exit();
+		global::VOWin32APILibrary.Functions.Exit();
+		global::XSharp.RT.Functions.Exit();
+		global::XSharp.VO.Functions.Exit();
 		global::TestRightSLEMini.Exe.Functions.ShutdownApp();
 	}
 }
