@@ -48,7 +48,7 @@ public class CalcSLE : rightSLE
 				}
 				else if (n == (__Usual)WM_COMMAND)
 				{
-					if (IVarGet(__Usual.ToObject(oEvent), "wParam") == (__Usual)22568 && IsMethod(this, symCalcMethod))
+					if (IVarGet(__Usual.ToObject(oEvent), "wParam") == (__Usual)vorightSLE.Functions.IDM_CalcSLEContextMenu_File_Calculator_ID && IsMethod(this, symCalcMethod))
 					{
 						XSharp.RT.Functions.Send(new __Usual(this), symCalcMethod);
 						return 1;

@@ -483,7 +483,7 @@ public class PopUpCalc : _PopUpCalc
         dFloatLength = (uint)(18 - (int)dFloatLength);
 
         fTemp = (__Float)RT.Abs(fFloatVal);
-        if (fTemp > 999999999999999L) // Over flow
+        if (fTemp > vorightSLE.Functions.nCONST_MAX_NUMERIC_NUMBER) // Over flow
         {
             lError = true;
         }

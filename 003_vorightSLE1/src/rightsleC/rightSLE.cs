@@ -718,7 +718,7 @@ public unsafe partial class rightSLE : VO.SingleLineEdit
                 }
                 else if (umsg == WM_COMMAND)
                 {
-                    if (wParam == 22581)
+                    if (wParam == vorightSLE.Functions.IDM_PEDateSleContextMenu_File_Calendar_ID)
                     {
                         if (RT.IsMethod(this, (string)symMethod))
                         {
@@ -730,7 +730,7 @@ public unsafe partial class rightSLE : VO.SingleLineEdit
                             return 1;
                         }
                     }
-                    else if (wParam == 22580)
+                    else if (wParam == vorightSLE.Functions.IDM_PEDateSleContextMenu_File_Today_ID)
                     {
                         this.Value = RT.Today();
                         EventReturnValue = 1;

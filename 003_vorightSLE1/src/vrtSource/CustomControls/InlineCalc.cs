@@ -77,7 +77,7 @@ public class inlineCalcSLE : rightSLE
                 }
                 else if (IVarGet(__Usual.ToObject(oEvent), "Message") == (__Usual)0x111)
                 {
-                    if (IVarGet(__Usual.ToObject(oEvent), "wParam") == (__Usual)0x5828)
+                    if (IVarGet(__Usual.ToObject(oEvent), "wParam") == (__Usual)vorightSLE.Functions.IDM_CalcSLEContextMenu_File_Calculator_ID)
                     {
                         if (IsMethod(this, (string)symCalcMethod))
                         {
@@ -370,7 +370,7 @@ public class inlineCalcSLE : rightSLE
         sStringVal = "";
         nIntSize = (uint)LTrim(Str3((__Float)Integer(fFloatVal), 15, 0)).Length + 1;
         nDec = (uint)(18 - (int)nIntSize);
-        if ((__Float)Abs(fFloatVal) > 999999999999999L)
+        if ((__Float)Abs(fFloatVal) > vorightSLE.Functions.nCONST_MAX_NUMERIC_NUMBER)
         {
             lError = true;
         }
