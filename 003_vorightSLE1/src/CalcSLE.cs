@@ -17,19 +17,19 @@ public class CalcSLE : rightSLE
 	public override __Usual Dispatch(params __Usual[] args)
 	{
 		__Usual oEvent = (args != null && args.Length >= 1) ? args[0] : __Usual._NIL;
-		__Usual n;
+		__Usual uMessage;
 
 		if (!IsNil(FieldSpec) && IVarGet(__Usual.ToObject(FieldSpec), "Valtype") == (__Usual)"N")
 		{
 			if (!(bool)ReadOnly)
 			{
-				n = IVarGet(__Usual.ToObject(oEvent), "Message");
+				uMessage = IVarGet(__Usual.ToObject(oEvent), "Message");
 
-				if (n == (__Usual)WM_LBUTTONUP)
+				if (uMessage == (__Usual)WM_LBUTTONUP)
 				{
 					lAllSelected = false;
 				}
-				else if (n == (__Usual)WM_LBUTTONDBLCLK)
+				else if (uMessage == (__Usual)WM_LBUTTONDBLCLK)
 				{
 					if (IsMethod(this, symCalcMethod))
 					{
@@ -37,7 +37,7 @@ public class CalcSLE : rightSLE
 						return 1;
 					}
 				}
-				else if (n == (__Usual)WM_RBUTTONUP)
+				else if (uMessage == (__Usual)WM_RBUTTONUP)
 				{
 					unsafe
 					{
@@ -46,7 +46,7 @@ public class CalcSLE : rightSLE
 					}
 					return 1;
 				}
-				else if (n == (__Usual)WM_COMMAND)
+				else if (uMessage == (__Usual)WM_COMMAND)
 				{
 					if (IVarGet(__Usual.ToObject(oEvent), "wParam") == (__Usual)vorightSLE.Functions.IDM_CalcSLEContextMenu_File_Calculator_ID && IsMethod(this, symCalcMethod))
 					{

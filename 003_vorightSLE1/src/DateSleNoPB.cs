@@ -15,22 +15,22 @@ public class DateSleNoPB : rightSLE
 
     public override __Usual Dispatch(params __Usual[] args)
     {
-        __Usual n = (args != null && args.Length >= 1) ? args[0] : __Usual._NIL;
+        __Usual oEvent = (args != null && args.Length >= 1) ? args[0] : __Usual._NIL;
 
-        if (IVarGet(__Usual.ToObject(n), "uMsg") == (__Usual)WM_KEYUP)
+        if (IVarGet(__Usual.ToObject(oEvent), "uMsg") == (__Usual)WM_KEYUP)
         {
-            if (IVarGet(__Usual.ToObject(n), "wparam") == (__Usual)VK_SPACE)
+            if (IVarGet(__Usual.ToObject(oEvent), "wparam") == (__Usual)VK_SPACE)
             {
                 Value = Today();
                 return 1;
             }
-            else if (IVarGet(__Usual.ToObject(n), "wparam") == (__Usual)VK_F4)
+            else if (IVarGet(__Usual.ToObject(oEvent), "wparam") == (__Usual)VK_F4)
             {
                 ShowCalendar();
                 return 1;
             }
         }
 
-        return base.Dispatch(n);
+        return base.Dispatch(oEvent);
     }
 }

@@ -23,15 +23,15 @@ public class FileSLE : rightSLE
 
 	public override __Usual Dispatch(params __Usual[] args)
 	{
-		__Usual n = (args != null && args.Length >= 1) ? args[0] : __Usual._NIL;
+		__Usual oEvent = (args != null && args.Length >= 1) ? args[0] : __Usual._NIL;
 
-		if (IVarGet(__Usual.ToObject(n), "Message") == (__Usual)WM_LBUTTONDBLCLK)
+		if (IVarGet(__Usual.ToObject(oEvent), "Message") == (__Usual)WM_LBUTTONDBLCLK)
 		{
 			this.showFileDialog();
 			return 1;
 		}
 
-		return base.Dispatch(n);
+		return base.Dispatch(oEvent);
 	}
 
 	public virtual unsafe void showFileDialog(params __Usual[] args)

@@ -21,16 +21,16 @@ public class FolderSLE : rightSLE
 
 	public override __Usual Dispatch(params __Usual[] args)
 	{
-		__Usual n = (args != null && args.Length >= 1) ? args[0] : __Usual._NIL;
+		__Usual oEvent = (args != null && args.Length >= 1) ? args[0] : __Usual._NIL;
 
-		if (IVarGet(__Usual.ToObject(n), "Message") == (__Usual)WM_LBUTTONDBLCLK)
+		if (IVarGet(__Usual.ToObject(oEvent), "Message") == (__Usual)WM_LBUTTONDBLCLK)
 		{
 			this.ShowFolderDialog();
 
 			return 1;
 		}
 
-		return base.Dispatch(n);
+		return base.Dispatch(oEvent);
 	}
 
 	public virtual unsafe void ShowFolderDialog(params __Usual[] args)

@@ -27,7 +27,7 @@ public class PopUpCalc : _PopUpCalc
     {
     }
 
-    public virtual void AutoClear(params __Usual[] b)
+    public virtual void AutoClear(params __Usual[] args)
     {
         if (nEditLevel == 0)
         {
@@ -37,96 +37,96 @@ public class PopUpCalc : _PopUpCalc
         }
     }
 
-    public virtual void Digit0(params __Usual[] b)
+    public virtual void Digit0(params __Usual[] args)
     {
         AutoClear();
         oDCDisplayZ.TextValue += "0";
         DoOperation("");
     }
 
-    public virtual void Digit1(params __Usual[] b)
+    public virtual void Digit1(params __Usual[] args)
     {
         AutoClear();
         oDCDisplayZ.TextValue += "1";
         DoOperation("");
     }
 
-    public virtual void Digit2(params __Usual[] b)
+    public virtual void Digit2(params __Usual[] args)
     {
         AutoClear();
         oDCDisplayZ.TextValue += "2";
         DoOperation("");
     }
 
-    public virtual void Digit3(params __Usual[] b)
+    public virtual void Digit3(params __Usual[] args)
     {
         AutoClear();
         oDCDisplayZ.TextValue += "3";
         DoOperation("");
     }
 
-    public virtual void Digit4(params __Usual[] b)
+    public virtual void Digit4(params __Usual[] args)
     {
         AutoClear();
         oDCDisplayZ.TextValue += "4";
         DoOperation("");
     }
 
-    public virtual void Digit5(params __Usual[] b)
+    public virtual void Digit5(params __Usual[] args)
     {
         AutoClear();
         oDCDisplayZ.TextValue += "5";
         DoOperation("");
     }
 
-    public virtual void Digit6(params __Usual[] b)
+    public virtual void Digit6(params __Usual[] args)
     {
         AutoClear();
         oDCDisplayZ.TextValue += "6";
         DoOperation("");
     }
 
-    public virtual void Digit7(params __Usual[] b)
+    public virtual void Digit7(params __Usual[] args)
     {
         AutoClear();
         oDCDisplayZ.TextValue += "7";
         DoOperation("");
     }
 
-    public virtual void Digit8(params __Usual[] b)
+    public virtual void Digit8(params __Usual[] args)
     {
         AutoClear();
         oDCDisplayZ.TextValue += "8";
         DoOperation("");
     }
 
-    public virtual void Digit9(params __Usual[] b)
+    public virtual void Digit9(params __Usual[] args)
     {
         AutoClear();
         oDCDisplayZ.TextValue += "9";
         DoOperation("");
     }
 
-    public virtual void BClear(params __Usual[] b)
+    public virtual void BClear(params __Usual[] args)
     {
         initcalc();
         nEditLevel = 0;
         oDCDisplayZ.SetFocus();
     }
 
-    public virtual void BClearEntry(params __Usual[] b)
+    public virtual void BClearEntry(params __Usual[] args)
     {
         oDCDisplayZ.TextValue = "0.0";
         nEditLevel = 0;
         oDCDisplayZ.SetFocus();
     }
 
-    public virtual void Bdivide(params __Usual[] b)
+    public virtual void Bdivide(params __Usual[] args)
     {
         DoOperation("/");
     }
 
-    public virtual void BDot(params __Usual[] b)
+    public virtual void BDot(params __Usual[] args)
     {
         AutoClear();
         if (!Core.Instr(".", (string)oDCDisplayZ.TextValue))
@@ -136,28 +136,26 @@ public class PopUpCalc : _PopUpCalc
         DoOperation(".");
     }
 
-    public virtual void BEquals(params __Usual[] b)
+    public virtual void BEquals(params __Usual[] args)
     {
         DoOperation("=");
     }
 
-    public virtual void BInvert(params __Usual[] b)
+    public virtual void BInvert(params __Usual[] args)
     {
         DoOperation("I");
     }
 
-    public virtual void BMemClear(params __Usual[] b)
+    public virtual void BMemClear(params __Usual[] args)
     {
         fMemory = 0;
         oDCMemText.TextValue = "";
         DoOperation("");
     }
 
-    public virtual void BMemMinus(params __Usual[] b)
+    public virtual void BMemMinus(params __Usual[] args)
     {
-        __Float l;
-        l = StringToFloat((string)oDCDisplayZ.TextValue);
-        fMemory -= l;
+        fMemory -= StringToFloat((string)oDCDisplayZ.TextValue);
         if (fMemory == 0)
         {
             BMemClear();
@@ -169,11 +167,9 @@ public class PopUpCalc : _PopUpCalc
         }
     }
 
-    public virtual void BMemPlus(params __Usual[] b)
+    public virtual void BMemPlus(params __Usual[] args)
     {
-        __Float l;
-        l = StringToFloat((string)oDCDisplayZ.TextValue);
-        fMemory += l;
+        fMemory += StringToFloat((string)oDCDisplayZ.TextValue);
         if (fMemory == 0)
         {
             BMemClear();
@@ -185,7 +181,7 @@ public class PopUpCalc : _PopUpCalc
         }
     }
 
-    public virtual void BMemRecall(params __Usual[] b)
+    public virtual void BMemRecall(params __Usual[] args)
     {
         if (!RT.Empty(fMemory))
         {
@@ -194,11 +190,9 @@ public class PopUpCalc : _PopUpCalc
         DoOperation("");
     }
 
-    public virtual void BMemTimes(params __Usual[] b)
+    public virtual void BMemTimes(params __Usual[] args)
     {
-        __Float l;
-        l = StringToFloat((string)oDCDisplayZ.TextValue);
-        fMemory *= l;
+        fMemory *= StringToFloat((string)oDCDisplayZ.TextValue);
         if (fMemory == 0)
         {
             BMemClear();
@@ -210,22 +204,22 @@ public class PopUpCalc : _PopUpCalc
         }
     }
 
-    public virtual void BMinus(params __Usual[] b)
+    public virtual void BMinus(params __Usual[] args)
     {
         DoOperation("-");
     }
 
-    public virtual void BPercent(params __Usual[] b)
+    public virtual void BPercent(params __Usual[] args)
     {
         DoOperation("%");
     }
 
-    public virtual void BPlus(params __Usual[] b)
+    public virtual void BPlus(params __Usual[] args)
     {
         DoOperation("+");
     }
 
-    public virtual void BPlusMinus(params __Usual[] b)
+    public virtual void BPlusMinus(params __Usual[] args)
     {
         if (!RT.Empty(oDCDisplayZ.TextValue))
         {
@@ -241,24 +235,24 @@ public class PopUpCalc : _PopUpCalc
         }
     }
 
-    public virtual void BPower(params __Usual[] b)
+    public virtual void BPower(params __Usual[] args)
     {
         DoOperation("^");
     }
 
-    public virtual void BSquareRoot(params __Usual[] b)
+    public virtual void BSquareRoot(params __Usual[] args)
     {
         DoOperation("S");
     }
 
-    public virtual void BTimes(params __Usual[] b)
+    public virtual void BTimes(params __Usual[] args)
     {
         DoOperation("*");
     }
 
-    public override __Usual Close(params __Usual[] b)
+    public override __Usual Close(params __Usual[] args)
     {
-        __Usual oEvent = b != null && b.Length >= 1 ? b[0] : __Usual._NIL;
+        __Usual oEvent = args != null && args.Length >= 1 ? args[0] : __Usual._NIL;
         __Usual uRetVal;
 
         Core.SetFixed(OldFixed);
@@ -267,9 +261,9 @@ public class PopUpCalc : _PopUpCalc
         return uRetVal;
     }
 
-    public override __Usual Dispatch(params __Usual[] b)
+    public override __Usual Dispatch(params __Usual[] args)
     {
-        __Usual oEvent = b != null && b.Length >= 1 ? b[0] : __Usual._NIL;
+        __Usual oEvent = args != null && args.Length >= 1 ? args[0] : __Usual._NIL;
         string sChar;
 
         if (RT.IVarGet(__Usual.ToObject(oEvent), "Message") == WM_COMMAND && Core.LoWord((uint)RT.IVarGet(__Usual.ToObject(oEvent), "wParam")) == IDCANCEL)
@@ -434,9 +428,9 @@ public class PopUpCalc : _PopUpCalc
         oDCDisplayZ.Selection = new __Usual(new Selection(RT.Len(oDCDisplayZ.CurrentText), RT.Len(oDCDisplayZ.CurrentText)));
     }
 
-    public override __Usual EditChange(params __Usual[] b)
+    public override __Usual EditChange(params __Usual[] args)
     {
-        __Usual uEvent = b != null && b.Length >= 1 ? b[0] : __Usual._NIL;
+        __Usual uEvent = args != null && args.Length >= 1 ? args[0] : __Usual._NIL;
         Control oControl;
         uint i;
         oControl = RT.IsNil(uEvent) ? null : (Control)__Usual.ToObject(RT.IVarGet(__Usual.ToObject(uEvent), "Control"));
@@ -525,7 +519,7 @@ public class PopUpCalc : _PopUpCalc
         return sDisplay;
     }
 
-    public virtual void initcalc(params __Usual[] b)
+    public virtual void initcalc(params __Usual[] args)
     {
         OperandX = 0;
         OperandY = 0;
@@ -553,9 +547,9 @@ public class PopUpCalc : _PopUpCalc
         }
     }
 
-    public override __Usual PostInit(params __Usual[] b)
+    public override __Usual PostInit(params __Usual[] args)
     {
-        __Usual sField = b != null && b.Length >= 2 ? b[1] : __Usual._NIL;
+        __Usual sField = args != null && args.Length >= 2 ? args[1] : __Usual._NIL;
 
         fMemory = 0;
         initcalc();
@@ -580,12 +574,12 @@ public class PopUpCalc : _PopUpCalc
         return __Usual._NIL;
     }
 
-    public virtual void QuitButton(params __Usual[] b)
+    public virtual void QuitButton(params __Usual[] args)
     {
         EndDialog(0);
     }
 
-    public virtual void SaveExitButton(params __Usual[] b)
+    public virtual void SaveExitButton(params __Usual[] args)
     {
         if (Core.Instr(PendingOperator, "^%*+/-") && nOpLevel == 2)
         {

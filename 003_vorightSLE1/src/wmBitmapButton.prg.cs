@@ -18,7 +18,7 @@ public class wmBitmapButton : PushButton
 
     public bool lInState;
 
-    public override unsafe __Usual Destroy(params __Usual[] b)
+    public override unsafe __Usual Destroy(params __Usual[] args)
     {
         VOWin32APILibrary.Functions.DeleteObject(hBitmapUp);
         VOWin32APILibrary.Functions.DeleteObject(hBitmapDown);
@@ -27,34 +27,34 @@ public class wmBitmapButton : PushButton
         return base.Destroy();
     }
 
-    public override unsafe __Usual Dispatch(params __Usual[] b)
+    public override unsafe __Usual Dispatch(params __Usual[] args)
     {
-        int l = b?.Length ?? 0;
-        __Usual n = l >= 1 ? b[0] : __Usual._NIL;
-        if (IVarGet(__Usual.ToObject(n), "Message") == 7)
+        int nArgs = args?.Length ?? 0;
+        __Usual oEvent = nArgs >= 1 ? args[0] : __Usual._NIL;
+        if (IVarGet(__Usual.ToObject(oEvent), "Message") == 7)
         {
             SetFocus();
         }
         else
         {
-            if (IVarGet(__Usual.ToObject(n), "Message") == 243)
+            if (IVarGet(__Usual.ToObject(oEvent), "Message") == 243)
             {
                 if (lTwoState)
                 {
-                    if (IVarGet(__Usual.ToObject(n), "wParam") == 1 && !(lDown))
+                    if (IVarGet(__Usual.ToObject(oEvent), "wParam") == 1 && !(lDown))
                     {
                         lInState = true;
                         lDown = true;
                     }
                     else
                     {
-                        if (IVarGet(__Usual.ToObject(n), "wParam") != 1 && lInState)
+                        if (IVarGet(__Usual.ToObject(oEvent), "wParam") != 1 && lInState)
                         {
                             lInState = false;
                         }
                         else
                         {
-                            if (IVarGet(__Usual.ToObject(n), "wParam") != 1)
+                            if (IVarGet(__Usual.ToObject(oEvent), "wParam") != 1)
                             {
                                 lDown = false;
                             }
@@ -63,40 +63,40 @@ public class wmBitmapButton : PushButton
                 }
                 else
                 {
-                    lDown = IVarGet(__Usual.ToObject(n), "wParam") == 1;
+                    lDown = IVarGet(__Usual.ToObject(oEvent), "wParam") == 1;
                 }
                 VOWin32APILibrary.Functions.InvalidateRect(Handle(), null, true);
             }
             else
             {
-                if (IVarGet(__Usual.ToObject(n), "Message") == 135)
+                if (IVarGet(__Usual.ToObject(oEvent), "Message") == 135)
                 {
                     return 1;
                 }
             }
         }
-        return base.Dispatch(n);
+        return base.Dispatch(oEvent);
     }
 
-    public override unsafe __Usual Expose(params __Usual[] b)
+    public override unsafe __Usual Expose(params __Usual[] args)
     {
-        int l = b?.Length ?? 0;
-        __Usual n = l >= 1 ? b[0] : __Usual._NIL;
-        void* r = VOWin32APILibrary.Functions.GetDC(Handle());
-        _winRECT t;
-        VOWin32APILibrary.Functions.GetClientRect(Handle(), &t);
-        void* u = VOWin32APILibrary.Functions.CreateCompatibleDC(r);
+        int nArgs = args?.Length ?? 0;
+        __Usual oEvent = nArgs >= 1 ? args[0] : __Usual._NIL;
+        void* hDC = VOWin32APILibrary.Functions.GetDC(Handle());
+        _winRECT rcClient;
+        VOWin32APILibrary.Functions.GetClientRect(Handle(), &rcClient);
+        void* hMemDC = VOWin32APILibrary.Functions.CreateCompatibleDC(hDC);
         if (lDown)
         {
-            VOWin32APILibrary.Functions.SelectObject(u, hBitmapDown);
+            VOWin32APILibrary.Functions.SelectObject(hMemDC, hBitmapDown);
         }
         else
         {
-            VOWin32APILibrary.Functions.SelectObject(u, hBitmapUp);
+            VOWin32APILibrary.Functions.SelectObject(hMemDC, hBitmapUp);
         }
-        VOWin32APILibrary.Functions.BitBlt(r, t.left, t.top, t.right, t.bottom, u, 0, 0, 13369376u);
-        VOWin32APILibrary.Functions.DeleteDC(u);
-        VOWin32APILibrary.Functions.ReleaseDC(Handle(), r);
+        VOWin32APILibrary.Functions.BitBlt(hDC, rcClient.left, rcClient.top, rcClient.right, rcClient.bottom, hMemDC, 0, 0, 13369376u);
+        VOWin32APILibrary.Functions.DeleteDC(hMemDC);
+        VOWin32APILibrary.Functions.ReleaseDC(Handle(), hDC);
         VOWin32APILibrary.Functions.ValidateRect(Handle(), null);
         return __Usual._NIL;
     }

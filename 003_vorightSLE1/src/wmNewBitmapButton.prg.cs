@@ -15,63 +15,58 @@ public class wmNewBitmapButton : PushButton
     {
         set
         {
-            bool b = value;
-            lUseResource = b;
+            lUseResource = value;
         }
     }
 
     public virtual __Usual AssignBitmap(__Usual xImage)
     {
-        object b = default;
-        string l = "";
-        bool n = !Empty(xImage);
-        if (n)
+        object oImage = default;
+        string cFileName = "";
+        if (!Empty(xImage))
         {
-            bool r = IsInstanceOfUsual(xImage, (string)ResourceSymbols._bitmap);
-            if (r)
+            if (IsInstanceOfUsual(xImage, (string)ResourceSymbols._bitmap))
             {
-                b = __Usual.ToObject(xImage);
+                oImage = __Usual.ToObject(xImage);
             }
             else
             {
-                bool t = lUseResource;
-                if (t)
+                if (lUseResource)
                 {
-                    b = new Bitmap(new ResourceID(xImage, System.Runtime.InteropServices.Marshal.GetHINSTANCE(typeof(vorightSLE.Functions).Module)), 4096);
+                    oImage = new Bitmap(new ResourceID(xImage, System.Runtime.InteropServices.Marshal.GetHINSTANCE(typeof(vorightSLE.Functions).Module)), 4096);
                 }
                 else
                 {
-                    l = XSharp.Core.Functions.Trim((string)xImage) + ".bmp";
-                    b = new wmBitmapFromDisk(l);
+                    cFileName = XSharp.Core.Functions.Trim((string)xImage) + ".bmp";
+                    oImage = new wmBitmapFromDisk(cFileName);
                 }
             }
             Caption = "";
-            ((Button)this).Image = b;
+            ((Button)this).Image = oImage;
         }
-        return new __Usual(b);
+        return new __Usual(oImage);
     }
 
     public virtual __Usual AssignIcon(string sResourceName)
     {
-        object b = new Icon(new ResourceID(sResourceName, System.Runtime.InteropServices.Marshal.GetHINSTANCE(typeof(vorightSLE.Functions).Module)));
-        bool l = __InternalSend(b, "Handle") != System.IntPtr.Zero;
-        if (l)
+        object oIcon = new Icon(new ResourceID(sResourceName, System.Runtime.InteropServices.Marshal.GetHINSTANCE(typeof(vorightSLE.Functions).Module)));
+        if (__InternalSend(oIcon, "Handle") != System.IntPtr.Zero)
         {
             Caption = "";
-            ((Button)this).Image = b;
+            ((Button)this).Image = oIcon;
         }
-        return new __Usual(b);
+        return new __Usual(oIcon);
     }
 
-    public override __Usual Dispatch(params __Usual[] b)
+    public override __Usual Dispatch(params __Usual[] args)
     {
-        int l = b?.Length ?? 0;
-        __Usual n = l >= 1 ? b[0] : __Usual._NIL;
-        if (IVarGet(__Usual.ToObject(n), "Message") == 135)
+        int nArgs = args?.Length ?? 0;
+        __Usual oEvent = nArgs >= 1 ? args[0] : __Usual._NIL;
+        if (IVarGet(__Usual.ToObject(oEvent), "Message") == 135)
         {
             return 1;
         }
-        return base.Dispatch(n);
+        return base.Dispatch(oEvent);
     }
 
 }
