@@ -43,8 +43,8 @@ public unsafe partial class rightSLE : VO.SingleLineEdit
     private const uint LOCALE_SCURRENCY = 20;
     private const uint LOCALE_ICURRENCY = 27;
 
-    private static bool DefaultEnterHandling = false;
-    private static bool DefaultArrowHandling = true;
+    private static bool DefaultTurnOffEnter = false;
+    private static bool DefaultTurnOffArrows = true;
     private static bool DefaultOBeyFocusRules = false;
     private static int DefaultFocusBehavior = 2;
     private static bool DefaultNumericFocus = false;
@@ -294,14 +294,14 @@ public unsafe partial class rightSLE : VO.SingleLineEdit
 
     public static bool DefaultProcessEnter
     {
-        get { return DefaultEnterHandling; }
-        set { DefaultEnterHandling = !value; }
+        get { return DefaultTurnOffEnter; }
+        set { DefaultTurnOffEnter = !value; }
     }
 
     public static bool DefaultProcessArrows
     {
-        get { return DefaultArrowHandling; }
-        set { DefaultArrowHandling = !value; }
+        get { return DefaultTurnOffArrows; }
+        set { DefaultTurnOffArrows = !value; }
     }
 
     public static int DefaultSelectionOnFocus
@@ -983,7 +983,7 @@ public unsafe partial class rightSLE : VO.SingleLineEdit
         string cFractionNum = "";
         string cChange = "";
         string cKeyPressed = "";
-        uint nChange;
+        uint nDecimals;
         uint nTemp = 0;
         uint dwNewStart;
         uint nCaretOffset;
@@ -1016,15 +1016,15 @@ public unsafe partial class rightSLE : VO.SingleLineEdit
                 cPictureString = (string)Picture;
                 if (!RT.Empty(this.FieldSpec))
                 {
-                    nChange = (uint)RT.IVarGet(__Usual.ToObject(this.FieldSpec), "decimals");
+                    nDecimals = (uint)RT.IVarGet(__Usual.ToObject(this.FieldSpec), "decimals");
                 }
                 else if (Core.At2(".", cPictureString) == 0)
                 {
-                    nChange = 0;
+                    nDecimals = 0;
                 }
                 else
                 {
-                    nChange = RT.Len(Core.Right(cPictureString, RT.Len(cPictureString) - Core.RAt(".", cPictureString)));
+                    nDecimals = RT.Len(Core.Right(cPictureString, RT.Len(cPictureString) - Core.RAt(".", cPictureString)));
                 }
                 if (lAllSelected)
                 {
@@ -1034,12 +1034,12 @@ public unsafe partial class rightSLE : VO.SingleLineEdit
                         lAllSelected = false;
                     }
                 }
-                if (nChange != 0)
+                if (nDecimals != 0)
                 {
                     if (Core.At2(".", cPictureString) == 0 &&
                         !RT.Empty(cPictureString))
                     {
-                        nChange = 0;
+                        nDecimals = 0;
                     }
                     else if (Core.At2(cDecimalSep, cText) < dwStart + 1)
                     {
@@ -1209,7 +1209,7 @@ public unsafe partial class rightSLE : VO.SingleLineEdit
                     }
                     return;
                 }
-                if (nChange != 0)
+                if (nDecimals != 0)
                 {
                     if (Core.At2(cDecimalSep, cText) == 0 || RT.Len(cText) == 0)
                     {
@@ -1244,7 +1244,7 @@ public unsafe partial class rightSLE : VO.SingleLineEdit
                         {
                             lNear = true;
                             cWholeNum = "0";
-                            cFractionNum = Core.Replicate("0", nChange);
+                            cFractionNum = Core.Replicate("0", nDecimals);
                             dwNewStart += 1;
                         }
                     }
@@ -1252,18 +1252,18 @@ public unsafe partial class rightSLE : VO.SingleLineEdit
                     {
                         lTurnNegative = true;
                         cWholeNum = "0";
-                        cFractionNum = Core.Replicate("0", nChange);
+                        cFractionNum = Core.Replicate("0", nDecimals);
                     }
                     else
                     {
                         cWholeNum = cKeyPressed;
-                        cFractionNum = Core.Replicate("0", nChange);
+                        cFractionNum = Core.Replicate("0", nDecimals);
                     }
                     if (lFilter)
                     {
                         cText = SetField(cWholeNum + cDecimalSep + cFractionNum, 1);
                         lAllSelected = false;
-                        if (nChange != 0)
+                        if (nDecimals != 0)
                         {
                             if (!lNear)
                             {
@@ -1301,7 +1301,7 @@ public unsafe partial class rightSLE : VO.SingleLineEdit
                                 {
                                     cFractionNum = Core.Left(cFractionNum, nTemp - 1) +
                                                    Core.SubStr2(cFractionNum, nTemp + 1) +
-                                                   Core.Replicate("0", nChange - 1);
+                                                   Core.Replicate("0", nDecimals - 1);
                                 }
                                 dwNewStart -= 1;
                             }
@@ -1315,7 +1315,7 @@ public unsafe partial class rightSLE : VO.SingleLineEdit
                                 {
                                     cFractionNum = Core.Left(cFractionNum, nTemp - 1) +
                                                    Core.SubStr2(cFractionNum, nTemp + 1) +
-                                                   Core.Replicate("0", nChange - 1);
+                                                   Core.Replicate("0", nDecimals - 1);
                                 }
                             }
                         }
@@ -1347,11 +1347,11 @@ public unsafe partial class rightSLE : VO.SingleLineEdit
                         }
                         if (oEditString.Type == "N")
                         {
-                            cText = SetField(cWholeNum + cDecimalSep + Core.Left(cFractionNum, nChange), 1);
+                            cText = SetField(cWholeNum + cDecimalSep + Core.Left(cFractionNum, nDecimals), 1);
                             string cNumber = Core.SubStr3(cText, 1, 1) == "$" ? Core.SubStr2(cText, 2) : cText;
                             if (RT.Val(cNumber) == (__Usual)0)
                             {
-                                if (nChange != 0)
+                                if (nDecimals != 0)
                                 {
                                     dwNewStart = Core.At2(cDecimalSep, cText) - 1;
                                     dwStart = dwNewStart;
@@ -1371,7 +1371,7 @@ public unsafe partial class rightSLE : VO.SingleLineEdit
                 }
                 else if (wParam == VK_END)
                 {
-                    if (nChange != 0)
+                    if (nDecimals != 0)
                     {
                         lNear = true;
                     }
@@ -1391,15 +1391,15 @@ public unsafe partial class rightSLE : VO.SingleLineEdit
                         {
                             lTurnNegative = true;
                         }
-                        else if (nChange != 0)
+                        else if (nDecimals != 0)
                         {
-                            if (RT.Len(Core.LTrim(cWholeNum) + cDecimalSep + Core.Left(cFractionNum, nChange)) >= dwStringLen)
+                            if (RT.Len(Core.LTrim(cWholeNum) + cDecimalSep + Core.Left(cFractionNum, nDecimals)) >= dwStringLen)
                             {
                                 InvalidAction();
                             }
                             else
                             {
-                                cText = SetField(cWholeNum + cDecimalSep + Core.Left(cFractionNum, nChange), -1);
+                                cText = SetField(cWholeNum + cDecimalSep + Core.Left(cFractionNum, nDecimals), -1);
                             }
                         }
                         else if (RT.Len(Core.LTrim(cWholeNum)) >= dwStringLen)
@@ -1413,7 +1413,7 @@ public unsafe partial class rightSLE : VO.SingleLineEdit
                     }
                     else if (Core.Instr(cKeyPressed, "+") && Core.Instr("-", cText))
                     {
-                        cText = SetField(cWholeNum + cDecimalSep + Core.Left(cFractionNum, nChange), -1);
+                        cText = SetField(cWholeNum + cDecimalSep + Core.Left(cFractionNum, nDecimals), -1);
                     }
                     else if (Core.Instr(cKeyPressed, ",.1234567890"))
                     {
@@ -1425,7 +1425,7 @@ public unsafe partial class rightSLE : VO.SingleLineEdit
                             }
                             else
                             {
-                                if (nChange != 0)
+                                if (nDecimals != 0)
                                 {
                                     lNear = true;
                                     dwNewStart = Core.At2(cDecimalSep, cText);
@@ -1448,11 +1448,11 @@ public unsafe partial class rightSLE : VO.SingleLineEdit
                                 }
                                 if (lTurnNegative)
                                 {
-                                    cText = SetField(cWholeNum + cDecimalSep + Core.Left(cFractionNum, nChange), -1);
+                                    cText = SetField(cWholeNum + cDecimalSep + Core.Left(cFractionNum, nDecimals), -1);
                                 }
                                 else
                                 {
-                                    cText = SetField(cWholeNum + cDecimalSep + Core.Left(cFractionNum, nChange), 1);
+                                    cText = SetField(cWholeNum + cDecimalSep + Core.Left(cFractionNum, nDecimals), 1);
                                 }
                                 if (!lSelectionRemoved)
                                 {
@@ -1475,9 +1475,9 @@ public unsafe partial class rightSLE : VO.SingleLineEdit
                                     dwNewStart = dwStart;
                                 }
 
-                                if (nChange != 0) // number with decimals
+                                if (nDecimals != 0) // number with decimals
                                 {
-                                    if (RT.Len(Core.LTrim(cWholeNum) + cDecimalSep + Core.Left(cFractionNum, nChange)) < dwStringLen || RT.Val(Core.LTrim(cWholeNum)) == (__Usual)0)
+                                    if (RT.Len(Core.LTrim(cWholeNum) + cDecimalSep + Core.Left(cFractionNum, nDecimals)) < dwStringLen || RT.Val(Core.LTrim(cWholeNum)) == (__Usual)0)
                                     {
                                         if (RT.Val(Core.LTrim(cWholeNum)) == (__Usual)0 &&
                                             (RT.Val(cTestText) == (__Usual)0 || dwEnd >= nTemp))
@@ -1505,11 +1505,11 @@ public unsafe partial class rightSLE : VO.SingleLineEdit
                                         InvalidAction();
                                     }
                                     cChange = Core.Right(cWholeNum + cDecimalSep +
-                                        Core.Left(cFractionNum, nChange), dwPictureLen);
+                                        Core.Left(cFractionNum, nDecimals), dwPictureLen);
                                 }
                                 else
                                 {
-                                    if (oEditString.Type == "C" && // Character with nchange == 0
+                                    if (oEditString.Type == "C" && // Character with nDecimals == 0
                                         RT.Len(Core.LTrim(cWholeNum)) < dwStringLen)
                                     {
                                         cWholeNum = Core.Left(cWholeNum, dwStart) +
@@ -1563,7 +1563,7 @@ public unsafe partial class rightSLE : VO.SingleLineEdit
                         }
                     }
                 }
-                if (!lNear && nChange != 0)
+                if (!lNear && nDecimals != 0)
                 {
                     nTemp = Core.At2(cDecimalSep, cText) - 1;
                     if (dwNewStart >= nTemp && !lSelectionRemoved)
@@ -1649,9 +1649,9 @@ public unsafe partial class rightSLE : VO.SingleLineEdit
     public virtual void SetDefaults(params __Usual[] args)
     {
         wFocusSel = DefaultFocusBehavior;
-        lTurnOffEnter = DefaultEnterHandling;
+        lTurnOffEnter = DefaultTurnOffEnter;
         lObeyFocusRuleAlways = DefaultOBeyFocusRules;
-        lturnOffArrows = DefaultArrowHandling;
+        lturnOffArrows = DefaultTurnOffArrows;
         lAllowNumericFocus = DefaultNumericFocus;
     }
 

@@ -328,12 +328,12 @@ public unsafe class PECalendar : VO.CustomControl
 			System.Int32 lenTxt;
 			System.String cMonth;
 			System.UInt32 dwPos;
-			void* hPrevBrush;
+			void* hPrevBkMode;
 			void* hLocalFont;
 			void* hPrevFont;
 			System.String cChar;
 			void* hLocalBrush;
-			System.Int32 liLenChar, liXFactor, liYFactor, liColumn, liPos;
+			System.Int32 liDaysInMonth, liXFactor, liYFactor, liColumn, liPos;
 			System.UInt32 lBkColor, lTextColor;
 			XSharp.__Psz pszTxtHead;
 			dNextMonth = vorightSLE.Functions.FirstDayofMonth(this.dCurrent);
@@ -349,7 +349,7 @@ public unsafe class PECalendar : VO.CustomControl
 			vorightSLE.Functions.GetTextExtentPoint32(this.hDC, pszTxtHead, (System.Int32) XSharp.RT.Functions.PszLen(pszTxtHead), ref oSize);
 			System.Int32 liLenHead = oSize.Width;
 			lenTxt = oSize.Height;
-			hPrevBrush = VOWin32APILibrary.Functions.SetBkMode(this.hDC, 1);
+			hPrevBkMode = VOWin32APILibrary.Functions.SetBkMode(this.hDC, 1);
 			lBkColor = VOWin32APILibrary.Functions.SetBkColor(this.hDC, VOWin32APILibrary.Functions.GetSysColor(15));
 			lTextColor = VOWin32APILibrary.Functions.SetTextColor(this.hDC, VOWin32APILibrary.Functions.GetSysColor(8));
 			vorightSLE.Functions.ExtTextOut(this.hDC, (rDrawRect.Right - rDrawRect.Left) / 2 - liLenHead / 2, (rDrawRect.Bottom - rDrawRect.Top) / 2 - lenTxt / 2, 6u, ref rDrawRect, pszTxtHead, XSharp.RT.Functions.PszLen(pszTxtHead), (System.Int32*) (void *) System.IntPtr.Zero);
@@ -393,14 +393,14 @@ public unsafe class PECalendar : VO.CustomControl
 				vorightSLE.Functions.DrawText(this.hDC, new XSharp.__Psz(XSharp.Internal.CompilerServices.String2Psz(cChar, aList)), cChar == null ? 0 : cChar.Length, ref rDrawRect, 17u);
 			}
 			VOWin32APILibrary.Functions.SetTextColor(this.hDC, XSharp.Core.Functions.RGB((System.Byte)0, (System.Byte)0, (System.Byte)0));
-			liLenChar = (System.Int32) (dCopyCurr - dNextMonth) + 1;
+			liDaysInMonth = (System.Int32) (dCopyCurr - dNextMonth) + 1;
 			dCopyCurr = dNextMonth;
 			liPos = 1;
 			liColumn = this.CastDate2Column(dNextMonth);
 			cMonth = XSharp.RT.Functions.NTrim((XSharp.__Usual) XSharp.RT.Functions.Year(this.dCurrent)) + "/" + XSharp.RT.Functions.StrZero((XSharp.__Usual)XSharp.RT.Functions.Month(this.dCurrent), 2) + "/";
 			liXFactor = (System.Int32) XSharp.RT.Functions.Integer( (XSharp.__Usual) (this.liWidth / 7));
 			liYFactor = (System.Int32) XSharp.RT.Functions.Integer( (XSharp.__Usual) (this.liHeight / 7));
-			for (i = 1; i <= liLenChar; i++)
+			for (i = 1; i <= liDaysInMonth; i++)
 			{
 				rDrawRect.Left = this.liLeft + ((liColumn - 1) * liXFactor);
 				rDrawRect.Top = this.liTop + (liPos * liYFactor) + 2;
@@ -480,7 +480,7 @@ public unsafe class PECalendar : VO.CustomControl
 				dCopyCurr = dCopyCurr + 1;
 			}
 			VOWin32APILibrary.Functions.DeleteObject( hLocalFont);
-			VOWin32APILibrary.Functions.SetBkMode(this.hDC, hPrevBrush);
+			VOWin32APILibrary.Functions.SetBkMode(this.hDC, hPrevBkMode);
 			VOWin32APILibrary.Functions.SetBkColor(this.hDC, lBkColor);
 			VOWin32APILibrary.Functions.SetTextColor(this.hDC, lTextColor);
 			VOWin32APILibrary.Functions.SelectObject(this.hDC, hPrevFont);
@@ -1040,26 +1040,22 @@ public unsafe class PECalendar : VO.CustomControl
 				{
 					XSharp.Internal.CompilerServices.EnterBeginSequence();
 					XSharp.__Date dNew;
-					System.Boolean lLour, lLost;
+					System.Boolean lLeapDay;
 					System.Int32 iCurrentYear, iCurrentMonth, iCurrentDay;
 					iCurrentYear = (System.Int32) XSharp.RT.Functions.Year(this.dCurrent);
 					iCurrentMonth = (System.Int32) XSharp.RT.Functions.Month(this.dCurrent);
 					iCurrentDay = (System.Int32) XSharp.RT.Functions.Day(this.dCurrent);
 					if (iCurrentMonth == 2 && iCurrentDay == 29)
-						lLour = true;
+						lLeapDay = true;
 					else
-						lLour = false;
-					if (lLour)
-						lLost = true;
-					else
-						lLost = false;
+						lLeapDay = false;
 					if (vorightSLE.Functions.IsLeapYear( (XSharp.__Usual)(iCurrentYear + n)))
 					{
 						dNew = XSharp.RT.Functions.ConDate(unchecked((System.UInt32)(iCurrentYear + n)), XSharp.RT.Functions.Month(this.dCurrent), XSharp.RT.Functions.Day(this.dCurrent));
 					}
 					else
 					{
-						if (!lLost)
+						if (!lLeapDay)
 						{
 							dNew = XSharp.RT.Functions.ConDate(unchecked((System.UInt32)(iCurrentYear + n)), XSharp.RT.Functions.Month(this.dCurrent), XSharp.RT.Functions.Day(this.dCurrent));
 						}
