@@ -13,7 +13,7 @@ public class SearchSLE : rightSLE
 	{
 		__Usual oEvent = args != null && args.Length >= 1 ? args[0] : __Usual._NIL;
 
-		if ((bool)((VO.Control)this).ReadOnly != true)
+		if ((bool)this.ReadOnly != true)
 		{
 			if (IVarGet(__Usual.ToObject(oEvent), "Message") == 515)
 			{

@@ -63,7 +63,7 @@ public class TimerSLE : rightSLE
 		this.Stop();
 		nStartSeconds = 0;
 		nPrevCount = 0;
-		((VO.Control)this).Value = 0;
+		this.Value = 0;
 	}
 
 	[ClipperCallingConvention(new string[] { })]
@@ -74,19 +74,19 @@ public class TimerSLE : rightSLE
 		// wenn Style 1 dann Sekunden zlähen
 		if (nStyle == 0)
 		{
-			((VO.Control)this).Value = Time();
+			this.Value = Time();
 		}
 		else if (nStyle == 1)
 		{
-			((VO.Control)this).Value = checked(nPrevCount + (int)(double)((__Float)Seconds() - nStartSeconds));
+			this.Value = checked(nPrevCount + (int)(double)((__Float)Seconds() - nStartSeconds));
 		}
 		else if (nStyle == 2)
 		{
-			((VO.Control)this).Value = checked(nPrevCount + (int)(double)((__Float)Seconds() - nStartSeconds)) / 60;
+			this.Value = checked(nPrevCount + (int)(double)((__Float)Seconds() - nStartSeconds)) / 60;
 		}
 		else if (nStyle == 3)
 		{
-			((VO.Control)this).Value = Round((__Usual)(((__Float)(nPrevCount + Seconds()) - nStartSeconds) / (__Float)60), 2);
+			this.Value = Round((__Usual)(((__Float)(nPrevCount + Seconds()) - nStartSeconds) / (__Float)60), 2);
 		}
 	}
 

@@ -1756,7 +1756,7 @@ public unsafe partial class rightSLE : VO.SingleLineEdit
             oFormCalc = (PopUpCalc)RT.CreateInstance(symCalcClass, RT.IVarGet(__Usual.ToObject(this.Owner), "Owner"), s);
         }
         SetOrigin(oFormCalc);
-        ((VO.Window)oFormCalc).Show();
+        oFormCalc.Show();
         if (!RT.Empty(oFormCalc.sExport))
         {
             s = SetField(oFormCalc.sExport, 1);

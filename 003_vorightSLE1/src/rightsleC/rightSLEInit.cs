@@ -39,7 +39,7 @@ public unsafe partial class rightSLE
             {
                 oCalendar = (dlgPECalendar)RT.CreateInstance(symCalandarClass, RT.IVarGet(__Usual.ToObject(this.Owner), "Owner"), new __Usual(this));
             }
-            ((VO.Window)oCalendar).Show();
+            oCalendar.Show();
             if (!oCalendar.dSelected.IsEmpty)
             {
                 this.Value = oCalendar.dSelected;

@@ -118,8 +118,7 @@ public unsafe class PECalendar : VO.CustomControl
 		}
 		set
 		{
-			wmDateRange oRange = value;
-			this.oDateRange = oRange;
+			this.oDateRange = value;
 			if (this.CurrentDate < this.oDateRange.Min || this.CurrentDate > this.oDateRange.Max)
 			{
 				this.CurrentDate = this.oDateRange.Max;
@@ -130,8 +129,7 @@ public unsafe class PECalendar : VO.CustomControl
 	{
 		set
 		{
-			System.UInt32 imode = value;
-			this.dwFirstDayoftheWeek = imode;
+			this.dwFirstDayoftheWeek = value;
 		}
 	}
 	public virtual System.UInt32 FirstDayOfWeek
@@ -145,8 +143,7 @@ public unsafe class PECalendar : VO.CustomControl
 	{
 		set
 		{
-			XSharp.__Array aHol = value;
-			this.aHolidays = aHol;
+			this.aHolidays = value;
 		}
 	}
 	[XSharp.Internal.ClipperCallingConvention(new string[] { "oEvent" })]
@@ -247,9 +244,9 @@ public unsafe class PECalendar : VO.CustomControl
 		else if (iMsgID == 0x004Eu)
 		{
 			ptrNMUpDown = (VO._winNM_UPDOWN*) (void*) XSharp.RT.Functions.IVarGet(XSharp.__Usual.ToObject(oEvent), "lParam");
-			iOldYear2 = (System.Int32) XSharp.RT.Functions.Val( (System.String)((VO.Control)this.oYearSle).Value);
+			iOldYear2 = (System.Int32) XSharp.RT.Functions.Val( (System.String)this.oYearSle.Value);
 			iDelta = ptrNMUpDown->iDelta;
-			((VO.Control)this.oYearSle).Value = (XSharp.__Usual) XSharp.RT.Functions.NTrim((XSharp.__Usual)(iOldYear2 + iDelta));
+			this.oYearSle.Value = (XSharp.__Usual) XSharp.RT.Functions.NTrim((XSharp.__Usual)(iOldYear2 + iDelta));
 			this.EventReturnValue = 1;
 			return (XSharp.__Usual) 1;
 		}
@@ -545,18 +542,18 @@ public unsafe class PECalendar : VO.CustomControl
 		this.oYearSle.FocusSelect = (XSharp.__Usual) 0;
 		this.oYearSle.ObeyFocus = true;
 		this.oYearSle.ProcessEnterKey = true;
-		x = (System.Int32) (XSharp.RT.Functions.IVarGet(XSharp.__Usual.ToObject(((VO.Control)this.oYearSle).Origin), "x") + XSharp.RT.Functions.IVarGet(XSharp.__Usual.ToObject(((VO.Control)this.oYearSle).Size), "Width"));
+		x = (System.Int32) (XSharp.RT.Functions.IVarGet(XSharp.__Usual.ToObject(this.oYearSle.Origin), "x") + XSharp.RT.Functions.IVarGet(XSharp.__Usual.ToObject(this.oYearSle.Size), "Width"));
 		this.oYearVS = new VO.VerticalSpinner(this, -1, new VO.Point(x,y), new VO.Dimension(20,20), 38u);
 		if (!XSharp.RT.Functions.Empty((XSharp.__Usual)this.oDateRange))
-			((VO.ScrollBar)this.oYearVS).Range = new VO.Range(XSharp.RT.Functions.Year(this.oDateRange.Min), XSharp.RT.Functions.Year(this.DateRange.Max));
+			this.oYearVS.Range = new VO.Range(XSharp.RT.Functions.Year(this.oDateRange.Min), XSharp.RT.Functions.Year(this.DateRange.Max));
 		else
-			((VO.ScrollBar)this.oYearVS).Range = new VO.Range(1752, 2999);
+			this.oYearVS.Range = new VO.Range(1752, 2999);
 		this.oYearVS.Position = this.dwYear;
 		this.oYearVS.Client = this.oYearSle;
-		((VO.TextControl)this.oYearSle).CurrentText = XSharp.RT.Functions.Str( (XSharp.__Usual) XSharp.RT.Functions.Year(this.dCurrent), (XSharp.__Usual) 4, (XSharp.__Usual) 0);
-		((VO.Control)this.oYearSle).Show();
-		((VO.Control)this.oYearVS).Show();
-		((VO.Control)this.oYearSle).SetFocus();
+		this.oYearSle.CurrentText = XSharp.RT.Functions.Str( (XSharp.__Usual) XSharp.RT.Functions.Year(this.dCurrent), (XSharp.__Usual) 4, (XSharp.__Usual) 0);
+		this.oYearSle.Show();
+		this.oYearVS.Show();
+		this.oYearSle.SetFocus();
 	}
 	[XSharp.Internal.ClipperCallingConvention(new string[] { "oEE" })]
 	public override XSharp.__Usual Expose([System.Runtime.CompilerServices.CompilerGenerated] params XSharp.__Usual[] args)
@@ -580,12 +577,12 @@ public unsafe class PECalendar : VO.CustomControl
 		{
 			System.Int32 iOld = (System.Int32) XSharp.RT.Functions.Year(this.CurrentDate);
 			System.Int32 iNewVal;
-			iNewVal = (System.Int32) (XSharp.RT.Functions.Val( (System.String)((VO.TextControl)this.oYearSle).CurrentText) - (XSharp.__Usual) iOld);
+			iNewVal = (System.Int32) (XSharp.RT.Functions.Val( (System.String)this.oYearSle.CurrentText) - (XSharp.__Usual) iOld);
 			this.MoveYears(iNewVal);
-			((VO.Control)this.oYearSle).Hide();
-			((VO.Control)this.oYearVS).Hide();
-			((XSharp.VObject)this.oYearSle).Destroy();
-			((XSharp.VObject)this.oYearVS).Destroy();
+			this.oYearSle.Hide();
+			this.oYearVS.Hide();
+			this.oYearSle.Destroy();
+			this.oYearVS.Destroy();
 			this.oYearSle = null;
 		}
 	}
@@ -636,8 +633,7 @@ public unsafe class PECalendar : VO.CustomControl
 	public virtual System.UInt32 isInHoliday(XSharp.__Date dThis)
 	{
 		System.UInt32 RetVal = XSharp.RT.Functions.Empty(this.aHolidays) ? 0u : XSharp.RT.Functions.AScan(this.aHolidays, new CodeBlock(new Func<XSharp.__Usual, XSharp.__Usual>( elm => (XSharp.__Usual) XSharp.__Usual.__InexactEquals(((XSharp.IIndexer)elm)[0], (XSharp.__Usual) dThis))," {|elm| elm[1] = dThis}"));
-		System.UInt32 dwPos = RetVal;
-		return dwPos;
+		return RetVal;
 	}
 	public virtual System.Boolean isMouseInCalendar(VO.MouseEvent oMouseEvent, ref System.Int32 nrow, ref System.Int32 ncol)
 	{

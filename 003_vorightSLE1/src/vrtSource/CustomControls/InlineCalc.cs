@@ -45,7 +45,7 @@ public class inlineCalcSLE : rightSLE
     public virtual void BClear(params __Usual[] args)
     {
         initcalc();
-        ((VO.Control)this).Value = 0.00;
+        this.Value = 0.00;
 
         nEditLevel = 0;
     }
@@ -56,11 +56,11 @@ public class inlineCalcSLE : rightSLE
         int argCount = (args == null ? 0 : args.Length);
         __Usual oEvent = (argCount >= 1 ? args[0] : __Usual._NIL);
 
-        if (((VO.Control)this).FieldSpec != __Usual._NIL)
+        if (this.FieldSpec != __Usual._NIL)
         {
-            if (IVarGet(__Usual.ToObject(((VO.Control)this).FieldSpec), "Valtype") == (__Usual)"N")
+            if (IVarGet(__Usual.ToObject(this.FieldSpec), "Valtype") == (__Usual)"N")
             {
-                if ((bool)((VO.Control)this).ReadOnly)
+                if ((bool)this.ReadOnly)
                 {
                 }
                 else if (IVarGet(__Usual.ToObject(oEvent), "Message") == (__Usual)0x202)
@@ -91,7 +91,7 @@ public class inlineCalcSLE : rightSLE
                 }
                 else if (IVarGet(__Usual.ToObject(oEvent), "Message") == (__Usual)0x0102)
                 {
-                    if (IVarGet(__Usual.ToObject(((VO.Edit)this).Selection), "Start") != IVarGet(__Usual.ToObject(((VO.Edit)this).Selection), "Finish"))
+                    if (IVarGet(__Usual.ToObject(this.Selection), "Start") != IVarGet(__Usual.ToObject(this.Selection), "Finish"))
                     {
                         nEditLevel = 0;
                     }
@@ -217,7 +217,7 @@ public class inlineCalcSLE : rightSLE
             sTmp = FloatToString(Result);
 
             this.TextValue = SetField(sTmp, 1);
-            ((VO.Control)this).Value = Val(sTmp);
+            this.Value = Val(sTmp);
             this.ValueChanged = true;
 
             FirstOperand = StringToFloat(this.CurrentText);
@@ -258,7 +258,7 @@ public class inlineCalcSLE : rightSLE
             sTmp = FloatToString(Result);
 
             this.TextValue = SetField(sTmp, 1);
-            ((VO.Control)this).Value = Val(sTmp);
+            this.Value = Val(sTmp);
             this.ValueChanged = true;
 
             nEditLevel = 1;

@@ -136,7 +136,7 @@ public class MainWindow : DataWindow
 		__Usual iCtlID=(argCount>=2?args[1]:__Usual._NIL);
 		__Usual oServer=(argCount>=3?args[2]:__Usual._NIL);
 		__Usual uExtra=(argCount>=4?args[3]:__Usual._NIL);
-		oMinSize=(VO.Dimension)(object)__Usual.ToObject(this.Size);
+		oMinSize=(VO.Dimension)__Usual.ToObject(this.Size);
 		this.oDCslenTest1.Value=(__Usual)0;
 		this.oDCslentest2.Value=(__Usual)0;
 		this.oDCSingleLineEdit6.Value=(__Usual)0;

@@ -37,7 +37,6 @@ public class mySLE : VO.SingleLineEdit
 		__Usual cType=(argCount>=2?args[1]:__Usual._NIL);
 		__Usual cDefTempl=(argCount>=3?args[2]:__Usual._NIL);
 		oEditString=new rightSLEFormattedString(new __Usual((object)this), cPicture, cType, new __Usual(this.wOverWrite), cDefTempl, new __Usual(this.wScrMode));
-		__Usual ret =new __Usual((object)this);
-		return ret;
+		return new __Usual((object)this);
 	}
 }
