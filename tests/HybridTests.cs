@@ -6,7 +6,7 @@ using Xunit;
 using XSharp;
 using Win32 = VOWin32APILibrary.Functions;
 
-// TestRightSLEonHybrid: Form1 as Start creates it, with VODialog in its child window (jobs 13-15)
+// TestRightSLEonHybrid: Form1 as Start creates it, with VODialog in its child window
 public unsafe class HybridTests
 {
 	// runs Start and act on Form1 and its VO dialog; act closes Form1 or the test does

@@ -15,7 +15,7 @@ public class CallerWindow : VO.DataWindow
 	public void DoSearch(params __Usual[] args) { cSearched = (string)args[1]; }
 }
 
-// the library's jobs for callers (jobs 16-23)
+// the library's controls for callers
 public unsafe partial class LibraryTests : IDisposable
 {
 	private readonly CallerWindow oWin = new CallerWindow();

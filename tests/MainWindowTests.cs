@@ -6,7 +6,7 @@ using Xunit;
 using XSharp;
 using Win32 = VOWin32APILibrary.Functions;
 
-// TestRightSLEMini: MainWindow as VOApp creates it (jobs 1-12, 24)
+// TestRightSLEMini: MainWindow as VOApp creates it
 public unsafe partial class MainWindowTests : IDisposable
 {
 	private readonly Mini::MainWindow oWin;

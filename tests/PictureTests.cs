@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using Xunit;
 using XSharp;
 
-// picture fields, cut and paste, the currency symbol and mySLE on MainWindow (jobs 9, 10, 11, 24)
+// picture fields, cut and paste, the currency symbol and mySLE on MainWindow
 public unsafe partial class MainWindowTests
 {
 	[Fact]

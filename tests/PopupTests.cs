@@ -6,7 +6,7 @@ using Xunit;
 using XSharp;
 using RT = XSharp.RT.Functions;
 
-// the calendar and calculator popups of MainWindow's fields (jobs 6, 7)
+// the calendar and calculator popups of MainWindow's fields
 public unsafe partial class MainWindowTests
 {
 	private static readonly __Date d20091105 = RT.ConDate(2009, 11, 5);

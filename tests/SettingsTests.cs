@@ -17,7 +17,7 @@ public class OldButtonDateSle : rightSLE
 	}
 }
 
-// rightSLE's settings and helpers, the date helpers and the buttons (jobs 21-23)
+// rightSLE's settings and helpers, the date helpers and the buttons
 public unsafe partial class LibraryTests
 {
 	private static Control Surface(VO.EventContext c) => Control.FromHandle((IntPtr)c.Handle());
