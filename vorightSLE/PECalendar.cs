@@ -219,7 +219,7 @@ public unsafe class PECalendar : VO.CustomControl
 		VO._winNM_UPDOWN* ptrNMUpDown;
 		System.Int32 iDelta;
 		System.Int32 iMonth;
-		System.Int32 iOldYear2;
+		System.Int32 iOldYear;
 		System.UInt32 iMsgID;
 		System.UInt32 iMsgWParam;
 		VO.Event oEvt = (VO.Event) XSharp.__Usual.ToObject(oEvent);
@@ -244,9 +244,9 @@ public unsafe class PECalendar : VO.CustomControl
 		else if (iMsgID == 0x004Eu)
 		{
 			ptrNMUpDown = (VO._winNM_UPDOWN*) (void*) XSharp.RT.Functions.IVarGet(XSharp.__Usual.ToObject(oEvent), "lParam");
-			iOldYear2 = (System.Int32) XSharp.RT.Functions.Val( (System.String)this.oYearSle.Value);
+			iOldYear = (System.Int32) XSharp.RT.Functions.Val( (System.String)this.oYearSle.Value);
 			iDelta = ptrNMUpDown->iDelta;
-			this.oYearSle.Value = (XSharp.__Usual) XSharp.RT.Functions.NTrim((XSharp.__Usual)(iOldYear2 + iDelta));
+			this.oYearSle.Value = (XSharp.__Usual) XSharp.RT.Functions.NTrim((XSharp.__Usual)(iOldYear + iDelta));
 			this.EventReturnValue = 1;
 			return (XSharp.__Usual) 1;
 		}
@@ -576,9 +576,9 @@ public unsafe class PECalendar : VO.CustomControl
 		if (this.oYearSle != null)
 		{
 			System.Int32 iOld = (System.Int32) XSharp.RT.Functions.Year(this.CurrentDate);
-			System.Int32 iNewVal;
-			iNewVal = (System.Int32) (XSharp.RT.Functions.Val( (System.String)this.oYearSle.CurrentText) - (XSharp.__Usual) iOld);
-			this.MoveYears(iNewVal);
+			System.Int32 iYearDelta;
+			iYearDelta = (System.Int32) (XSharp.RT.Functions.Val( (System.String)this.oYearSle.CurrentText) - (XSharp.__Usual) iOld);
+			this.MoveYears(iYearDelta);
 			this.oYearSle.Hide();
 			this.oYearVS.Hide();
 			this.oYearSle.Destroy();
