@@ -113,6 +113,18 @@ public unsafe partial class LibraryTests : IDisposable
 		Assert.Equal(0.0, (double)sle.Value);
 		Ui.Type(sle, "2+3^2=");
 		Assert.Equal(25.0, (double)sle.Value);
+		sle.Value = 12;
+		string cShown = null;
+		Ui.OnModal(f =>
+		{
+			var oCalc = Ui.VO<PopUpCalc>(f);
+			cShown = Ui.Text(Ui.Get<VO.SingleLineEdit>(oCalc, "oDCDisplayZ"));
+			foreach (string cName in new[] { "oCCBPlus", "Button3", "oCCBEquals", "oCCSaveExitButton" })
+				Ui.Click(Ui.Get<VO.PushButton>(oCalc, cName));
+		});
+		Ui.Send(sle, Ui.WM_LBUTTONDBLCLK);
+		Assert.Equal("12.", cShown);
+		Assert.Equal(15.0, (double)sle.Value);
 		Ui.Type(sle, "6/0+");
 		Assert.Equal("Error", Ui.Text(sle).Trim());
 	}

@@ -71,7 +71,7 @@ public class inlineCalcSLE : rightSLE
                 {
                     if (IsMethod(this, (string)symCalcMethod))
                     {
-                        Send((__Usual)(object)this, (__Usual)symCalcMethod);
+                        Send(new __Usual(this), (__Usual)symCalcMethod);
                         return 1;
                     }
                 }
@@ -81,7 +81,7 @@ public class inlineCalcSLE : rightSLE
                     {
                         if (IsMethod(this, (string)symCalcMethod))
                         {
-                            Send((__Usual)(object)this, (__Usual)symCalcMethod);
+                            Send(new __Usual(this), (__Usual)symCalcMethod);
                             return 1;
                         }
                     }
