@@ -20,7 +20,7 @@ namespace VO
 		}
 
 		// Enter: the focused control gets WM_GETDLGCODE with VK_RETURN, as from Win32's dialog manager;
-		// a window hosted in another form gets its Enter from the host
+		// a window hosted in another form gets its Enter and Escape from the host
 		protected override bool ProcessDialogKey(Keys keyData)
 		{
 			if (keyData == Keys.Return && TopLevel)
@@ -34,6 +34,12 @@ namespace VO
 						if (s.VOObject.__Route(ref m)) return true;
 					}
 				}
+			}
+			// Escape: a dialog gets WM_COMMAND with IDCANCEL (a control that asks for the key has it before)
+			if (keyData == Keys.Escape && TopLevel && VOObject is DialogWindow)
+			{
+				var m = Message.Create(Handle, 0x0111, (IntPtr)2, IntPtr.Zero);
+				if (VOObject.__Route(ref m)) return true;
 			}
 			return base.ProcessDialogKey(keyData);
 		}
