@@ -193,6 +193,7 @@ namespace VO
 
 		// the stand-in's own handling of the Win32 messages that Windows Forms controls don't know
 		internal virtual bool __Default(ref Message m) => false;
+		internal VerticalSpinner __UpDown;
 	}
 
 	// a Windows Forms control whose messages go through the VO object first
@@ -203,6 +204,8 @@ namespace VO
 		public void Deliver(ref Message m) => WndProc(ref m);
 		protected override void WndProc(ref Message m)
 		{
+			// the up-down control whose buddy this is takes Up and Down first (UDS_ARROWKEYS)
+			if (m.Msg == EventContext.WM_KEYDOWN && ((Control)VOObject).__UpDown?.__ArrowKey((int)m.WParam) == true) return;
 			if (!VOObject.__Route(ref m) && !((Control)VOObject).__Default(ref m)) base.WndProc(ref m);
 		}
 	}
@@ -715,21 +718,46 @@ namespace VO
 		public virtual Control Client { get; set; }
 	}
 
-	// its clicks reach the owner as WM_NOTIFY with an NM_UPDOWN delta, as an up-down control's do
+	// its clicks reach the owner as WM_NOTIFY with an NM_UPDOWN delta, as an up-down control's do: one step
+	// a click, the focus left in the buddy (Client), which with UDS_ARROWKEYS steps on Up and Down
 	public class VerticalSpinner : Spinner
 	{
+		private const uint UDS_ARROWKEYS = 0x0020;
+		private const int VK_UP = 0x26, VK_DOWN = 0x28;
 		public VerticalSpinner(object oOwner, object xID, object oPoint, object oDimension, object kStyle = null) : base(oOwner, xID, oPoint, oDimension, kStyle) { }
+
+		private class SpinnerSurface : VScrollBar
+		{
+			public SpinnerSurface() { SetStyle(ControlStyles.Selectable, false); }
+		}
 
 		protected override System.Windows.Forms.Control __CreateSurface()
 		{
-			var oBar = new VScrollBar { Minimum = -1, Maximum = 1, Value = 0, SmallChange = 1, LargeChange = 1 };
+			var oBar = new SpinnerSurface { Minimum = -1, Maximum = 1, Value = 0, SmallChange = 1, LargeChange = 1 };
 			oBar.Scroll += (s, e) =>
 			{
-				int nDelta = e.NewValue < 0 ? 1 : e.NewValue > 0 ? -1 : 0;
+				int nDelta = e.Type == ScrollEventType.SmallDecrement ? 1 : e.Type == ScrollEventType.SmallIncrement ? -1 : 0;
 				oBar.Value = 0;
 				if (nDelta != 0) __Spin(nDelta);
 			};
 			return oBar;
+		}
+
+		public override Control Client
+		{
+			get => base.Client;
+			set
+			{
+				base.Client = value;
+				if (value != null && (dwStyle & UDS_ARROWKEYS) != 0) value.__UpDown = this;
+			}
+		}
+
+		internal bool __ArrowKey(int nKey)
+		{
+			if (nKey != VK_UP && nKey != VK_DOWN) return false;
+			__Spin(nKey == VK_UP ? 1 : -1);
+			return true;
 		}
 
 		internal unsafe void __Spin(int nDelta)

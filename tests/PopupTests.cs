@@ -111,22 +111,25 @@ public unsafe partial class MainWindowTests
 			cMonth = oCal.CurrentDate.ToString();
 			var oYear = Ui.Get<vorightSLE.Internal.winRect>(oCal, "YearRect");
 			Ui.Send(oCal, Ui.WM_LBUTTONUP, 0, oYear.Left + 5 | oYear.Top + 3 << 16);
-			var oSpinner = Ui.Get<VO.VerticalSpinner>(oCal, "oYearVS");
-			var oBar = (VScrollBar)Control.FromHandle((IntPtr)oSpinner.Handle());
-			oBar.Value = -1;
-			typeof(ScrollBar).GetMethod("OnScroll", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(oBar, new object[] { new ScrollEventArgs(ScrollEventType.SmallDecrement, 0, -1) });
+			var oBar = Control.FromHandle((IntPtr)Ui.Get<VO.VerticalSpinner>(oCal, "oYearVS").Handle());
 			var oYearSle = Ui.Get<PECalendarSLE>(oCal, "oYearSle");
+			Ui.Pump();
+			Ui.Mouse(oBar.PointToScreen(new System.Drawing.Point(oBar.Width / 2, 3)), 1);
 			cYear = oYearSle.CurrentText;
+			Ui.Mouse(oBar.PointToScreen(new System.Drawing.Point(oBar.Width / 2, oBar.Height - 3)), 1);
+			cYear += " " + oYearSle.CurrentText;
+			Ui.Key(oYearSle, 38);
+			cYear += " " + oYearSle.CurrentText + " " + Control.FromHandle((IntPtr)oYearSle.Handle()).Focused;
 			Keyboard.Press(oYearSle, Keys.Return);
 			cYear += " " + oCal.CurrentDate.ToString();
 			for (int i = 0; i < 3; i++) Ui.Key(oCal, 33);
 			Ui.Send(oCal, 0x0007);
 			cYear += " " + oCal.CurrentDate.ToString();
-			Keyboard.Press(oCal, Keys.Return);
+			Ui.Send(oCal, Ui.WM_GETDLGCODE, 13);
 		});
 		Ui.Send(dte, Ui.WM_LBUTTONDBLCLK);
 		Assert.Equal("03/05/2009", cMonth);
-		Assert.Equal("2010 03/05/2010 12/05/2009", cYear);
+		Assert.Equal("2010 2009 2010 True 03/05/2010 12/05/2009", cYear);
 		Assert.Equal("12/05/2009", Ui.Text(dte));
 	}
 
@@ -218,5 +221,20 @@ public unsafe partial class MainWindowTests
 		oSurface.ContextMenuStrip.Items.Cast<ToolStripItem>().Single(x => x.Text == "Calculator").PerformClick();
 		Ui.Pump(200);
 		Assert.Equal(15.0, (double)calc.Value);
+		calc.Value = 7;
+		bool lOpen = true;
+		Ui.OnModal(f =>
+		{
+			var oCalc = Ui.VO<PopUpCalc>(f);
+			var oDisplay = Ui.Get<CalcSingleLineEdit>(oCalc, "oDCDisplayZ");
+			Ui.Focus(oDisplay);
+			Ui.Type(oDisplay, "*6=");
+			Keyboard.Press(oDisplay, Keys.Escape);
+			lOpen = f.Visible;
+			if (lOpen) Press(oCalc, "oCCQuitButton");
+		});
+		Ui.Send(calc, Ui.WM_LBUTTONDBLCLK);
+		Assert.False(lOpen);
+		Assert.Equal(7.0, (double)calc.Value);
 	}
 }
