@@ -118,9 +118,8 @@ public unsafe partial class LibraryTests : IDisposable
 		Ui.OnModal(f =>
 		{
 			var oCalc = Ui.VO<PopUpCalc>(f);
-			cShown = Ui.Text(Ui.Get<VO.SingleLineEdit>(oCalc, "oDCDisplayZ"));
-			foreach (string cName in new[] { "oCCBPlus", "Button3", "oCCBEquals", "oCCSaveExitButton" })
-				Ui.Click(Ui.Get<VO.PushButton>(oCalc, cName));
+			cShown = MainWindowTests.Display(oCalc);
+			MainWindowTests.Press(oCalc, "oCCBPlus", "Button3", "oCCBEquals", "oCCSaveExitButton");
 		});
 		Ui.Send(sle, Ui.WM_LBUTTONDBLCLK);
 		Assert.Equal("12.", cShown);

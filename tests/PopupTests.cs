@@ -152,13 +152,13 @@ public unsafe partial class MainWindowTests
 		Assert.True(lOpened);
 	}
 
-	private static void Press(PopUpCalc oCalc, params string[] aButtons)
+	internal static void Press(PopUpCalc oCalc, params string[] aButtons)
 	{
 		foreach (string cName in aButtons)
 			Ui.Click(Ui.Get<VO.PushButton>(oCalc, cName));
 	}
 
-	private static string Display(PopUpCalc oCalc) => Ui.Text(Ui.Get<VO.SingleLineEdit>(oCalc, "oDCDisplayZ"));
+	internal static string Display(PopUpCalc oCalc) => Ui.Text(Ui.Get<VO.SingleLineEdit>(oCalc, "oDCDisplayZ"));
 
 	[Fact]
 	public void Calculator_OpensOnTheFieldsValueAndSaveExitPutsTheResult()
