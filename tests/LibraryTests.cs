@@ -101,6 +101,7 @@ public unsafe partial class LibraryTests : IDisposable
 	[Fact]
 	public void InlineCalcSLE_CalculatesInTheField()
 	{
+		bool lFixed = XSharp.Core.Functions.SetFixed(true);
 		var sle = new inlineCalcSLE(oWin, 100, NextPoint(), new VO.Dimension(150, 22));
 		sle.FieldSpec = new __Usual(Numeric());
 		Ui.Focus(sle);
@@ -126,6 +127,9 @@ public unsafe partial class LibraryTests : IDisposable
 		Assert.Equal(15.0, (double)sle.Value);
 		Ui.Type(sle, "6/0+");
 		Assert.Equal("Error", Ui.Text(sle).Trim());
+		// the application's fixed-decimal setting comes back when the field goes, after a Clear too
+		sle.Destroy();
+		Assert.True(XSharp.Core.Functions.SetFixed(lFixed));
 	}
 
 	[Fact]

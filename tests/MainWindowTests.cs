@@ -165,6 +165,12 @@ public unsafe partial class MainWindowTests
 			});
 			Ui.Click(Ui.Get<SLEButton>(fld, "ButtonControl"));
 			Assert.Equal(cChosen, Ui.Text(fld));
+			// an empty field starts the dialog in the caller's InitialDirectory
+			fld.TextValue = "";
+			fld.InitialDirectory = cChosen;
+			Ui.OnModal(f => f.Controls.OfType<System.Windows.Forms.Button>().Single(x => x.Text == "OK").PerformClick());
+			Ui.Send(fld, Ui.WM_LBUTTONDBLCLK);
+			Assert.Equal(cChosen, Ui.Text(fld));
 		}
 		finally
 		{

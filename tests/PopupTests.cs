@@ -42,6 +42,26 @@ public unsafe partial class MainWindowTests
 		Ui.Click(Ui.Get<SLEButton>(dte, "ButtonControl"));
 		Assert.Equal("11/05/2009 11/06/2009 11/13/2009 12/13/2009 11/13/2009 11/01/2009 11/30/2009 11/29/2009 11/22/2009", cMoves);
 		Assert.Equal("11/22/2009", Ui.Text(dte));
+		// after keys into another month or year, a date set in the month or year left behind paints the calendar anew
+		var aPaints = new System.Collections.Generic.List<int>();
+		Ui.OnModal(f =>
+		{
+			var oCal = Calendar(f);
+			int nPaints = 0;
+			f.Controls[0].Paint += (s, e) => nPaints++;
+			foreach (var (vk, d) in new[] { (40u, RT.ConDate(2009, 11, 25)), (34u, RT.ConDate(2009, 1, 1)) })
+			{
+				Ui.Key(oCal, vk);
+				Ui.Key(oCal, vk);
+				nPaints = 0;
+				oCal.CurrentDate = d;
+				Ui.Pump(100);
+				aPaints.Add(nPaints);
+			}
+			Ui.Send(oCal, Ui.WM_KEYUP, 27);
+		});
+		Ui.Send(dte, Ui.WM_LBUTTONDBLCLK);
+		Assert.Equal(2, aPaints.Count(n => n > 0));
 	}
 
 	[Fact]

@@ -76,6 +76,7 @@ public unsafe partial class LibraryTests
 		{
 			rightSLE.DefaultProcessEnter = false;
 			rightSLE.DefaultProcessArrows = false;
+			Assert.Equal(new[] { false, false }, new[] { rightSLE.DefaultProcessEnter, rightSLE.DefaultProcessArrows });
 			rightSLE.DefaultObeyFocusRulesAlways = false;
 			rightSLE.DefaultAllowNumericFocus = true;
 			rightSLE.DefaultSelectionOnFocus = 2;
@@ -102,11 +103,11 @@ public unsafe partial class LibraryTests
 			Ui.Focus(b);
 			Ui.Focus(a);
 			Assert.Equal(Ui.Text(a).IndexOf('.'), Caret(a));
-			a.ProcessNumericFocus = true;
+			a.ProcessNumericFocus = false;
 			Ui.Focus(b);
 			Ui.Focus(a);
 			Assert.Equal(0, Caret(a));
-			a.ProcessNumericFocus = false;
+			a.ProcessNumericFocus = true;
 			Ui.Focus(b);
 			Ui.Focus(a);
 			Assert.Equal(Ui.Text(a).IndexOf('.'), Caret(a));

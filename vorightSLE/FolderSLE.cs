@@ -35,11 +35,11 @@ public class FolderSLE : rightSLE
 
 	public virtual unsafe void ShowFolderDialog(params __Usual[] args)
 	{
-		if (Empty(this.TextValue))
+		if (Empty(this.TextValue) && Empty(xStartFolder))
 		{
 			xStartFolder = XSharp.Core.Functions.DiskName() + ":\\";
 		}
-		else
+		else if (!Empty(this.TextValue))
 		{
 			xStartFolder = (string)this.TextValue;
 		}

@@ -44,10 +44,18 @@ public class inlineCalcSLE : rightSLE
     [ClipperCallingConvention(new string[] { })]
     public virtual void BClear(params __Usual[] args)
     {
+        SetFixed(OldFixed);
         initcalc();
         this.Value = 0.00;
 
         nEditLevel = 0;
+    }
+
+    [ClipperCallingConvention(new string[] { })]
+    public override __Usual Destroy(params __Usual[] args)
+    {
+        SetFixed(OldFixed);
+        return base.Destroy();
     }
 
     [ClipperCallingConvention(new string[] { "oEvent" })]

@@ -476,11 +476,11 @@ public unsafe class PECalendar : VO.CustomControl
 					liColumn++;
 				dCopyCurr = dCopyCurr + 1;
 			}
+			VOWin32APILibrary.Functions.SelectObject(this.hDC, hPrevFont);
 			VOWin32APILibrary.Functions.DeleteObject( hLocalFont);
 			VOWin32APILibrary.Functions.SetBkMode(this.hDC, hPrevBkMode);
 			VOWin32APILibrary.Functions.SetBkColor(this.hDC, lBkColor);
 			VOWin32APILibrary.Functions.SetTextColor(this.hDC, lTextColor);
-			VOWin32APILibrary.Functions.SelectObject(this.hDC, hPrevFont);
 		}
 		finally
 		{
@@ -896,6 +896,8 @@ public unsafe class PECalendar : VO.CustomControl
 					if (dNew > vorightSLE.Functions.LastDayofMonth(this.dCurrent) || dNew < vorightSLE.Functions.FirstDayofMonth(this.dCurrent))
 					{
 						this.dCurrent = dNew;
+						this.dwYear = XSharp.RT.Functions.Year(dNew);
+						this.dwMonth = XSharp.RT.Functions.Month(dNew);
 						VOWin32APILibrary.Functions.InvalidateRect( (void*) this.Handle(), (VO._winRECT*) (void *) System.IntPtr.Zero, true);
 					}
 					else
@@ -1014,6 +1016,7 @@ public unsafe class PECalendar : VO.CustomControl
 							throw new XSharp.Internal.WrappedException(false);
 					}
 					this.dCurrent = dNew;
+					this.dwYear = XSharp.RT.Functions.Year(dNew);
 					this.dwMonth = XSharp.RT.Functions.Month(dNew);
 					VOWin32APILibrary.Functions.InvalidateRect( (void*) this.Handle(), (VO._winRECT*) (void *) System.IntPtr.Zero, true);
 				}

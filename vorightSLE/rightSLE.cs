@@ -167,7 +167,7 @@ public unsafe partial class rightSLE : VO.SingleLineEdit
     {
         set
         {
-            if (!RT.IsInstanceOf(oFormSurface, "Window") || !RT.IsInstanceOf(oParent, "Window"))
+            if (!RT.IsInstanceOf(oFormSurface, "Window") && !RT.IsInstanceOf(oParent, "Window"))
             {
                 nOwneralignment = 0;
             }
@@ -239,7 +239,7 @@ public unsafe partial class rightSLE : VO.SingleLineEdit
         {
             if (!RT.IsNil(value))
             {
-                lAllowNumericFocus = !value;
+                lAllowNumericFocus = value;
             }
         }
     }
@@ -294,13 +294,13 @@ public unsafe partial class rightSLE : VO.SingleLineEdit
 
     public static bool DefaultProcessEnter
     {
-        get { return DefaultTurnOffEnter; }
+        get { return !DefaultTurnOffEnter; }
         set { DefaultTurnOffEnter = !value; }
     }
 
     public static bool DefaultProcessArrows
     {
-        get { return DefaultTurnOffArrows; }
+        get { return !DefaultTurnOffArrows; }
         set { DefaultTurnOffArrows = !value; }
     }
 
